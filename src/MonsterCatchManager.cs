@@ -533,7 +533,7 @@ public class MonsterCatchManager : MonoBehaviour
             return false;
         }
 
-        Item item = ItemsAttrs.get(name);
+        ItemAttrs item = ItemsAttrs.get(name);
         PowerupValues powerupValues = item.o.GetComponent<PowerupValues>();
 
         switch (powerupValues.type)

@@ -450,7 +450,7 @@ public class MultiplayerBattleManager : MonoBehaviour, RealTimeMultiplayerListen
 
             if (Money.canAdd(value))
             {
-                Money.add(value);
+                Money.add(value, null);
             }
         }
         else if (result < 0)

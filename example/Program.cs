@@ -1,0 +1,52 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The start: builds the scene, runs its frames and plays the console's commands until quit.
+public static class Program {
+	public static void Main() {
+		Scene.Build();
+		string line;
+		while ((line = Console.ReadLine()) != null && Run(line, Console.Out)) { }
+		Engine.Quit();
+	}
+
+	// One command line; false on quit.
+	public static bool Run(string line, TextWriter o) {
+		string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0)
+			return true;
+		GameObject g = a.Length > 1 ? Engine.Find(a[1]) : null;
+		if (g == null && (a[0] is "tap" or "click" or "drag")) {
+			o.WriteLine("no object " + (a.Length > 1 ? a[1] : ""));
+			return true;
+		}
+		switch (a[0]) {
+			case "tap":
+				if (a.Length < 3 || !Engine.Tap(g, a[2], a.Length > 3 ? string.Join(" ", a, 3, a.Length - 3) : null))
+					o.WriteLine("refused");
+				break;
+			case "click": Engine.Click(Camera.main.WorldToScreenPoint(g.transform.position)); break;
+			case "drag": Engine.Drag(g, new Vector2(F(a, 2), F(a, 3))); break;
+			case "wait": Engine.Wait(F(a, 1)); break;
+			case "screen":
+				foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+					if (t.enabled && !string.IsNullOrEmpty(t.text))
+						o.WriteLine(Path(t.transform) + ": " + t.text.Replace("\n", " / "));
+				break;
+			case "quit": return false;
+			default: o.WriteLine("unknown command " + a[0]); break;
+		}
+		return true;
+	}
+
+	static float F(string[] a, int i) {
+		return a.Length > i ? float.Parse(a[i], CultureInfo.InvariantCulture) : 0;
+	}
+
+	static string Path(Transform t) {
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+	}
+}

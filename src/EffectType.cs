@@ -1,0 +1,3 @@
+public enum EffectType {
+	None, Super, Fire, Poison, Thunder, Earth, Ice, Dark, Water
+}

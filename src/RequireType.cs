@@ -1,0 +1,5 @@
+public enum RequireType
+{
+	Item,
+	Monster
+}

@@ -1,0 +1,7 @@
+namespace NauticalLife
+{
+	[System.Serializable]
+	public class Reward
+	{
+	}
+}

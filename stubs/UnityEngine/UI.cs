@@ -1,0 +1,69 @@
+// Stand-in for the Unity engine's UI: UnityEngine.UI widgets, UnityEngine.Events, UnityEngine.EventSystems.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	[Serializable]
+	public class UnityEvent {
+		public List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction a) => calls.Add(a);
+		public void RemoveListener(UnityAction a) => calls.Remove(a);
+		public void RemoveAllListeners() => calls.Clear();
+		public void Invoke() { foreach (var a in calls.ToArray()) a(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> {
+		public List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> a) => calls.Add(a);
+		public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
+		public void RemoveAllListeners() => calls.Clear();
+		public void Invoke(T0 v) { foreach (var a in calls.ToArray()) a(v); }
+	}
+}
+
+namespace UnityEngine.EventSystems {
+	public class UIBehaviour : MonoBehaviour { }
+	public class PointerEventData { public Vector2 delta, position; }
+	public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
+}
+
+namespace UnityEngine.UI {
+	using UnityEngine.EventSystems;
+	using UnityEngine.Events;
+
+	public class Graphic : UIBehaviour {
+		public Color color = Color.white;
+		public Material material;
+		public RectTransform rectTransform => transform as RectTransform;
+	}
+	public class Text : Graphic {
+		public string text = "";
+		public int fontSize = 14;
+	}
+	public class Image : Graphic {
+		public Sprite sprite;
+		public float fillAmount = 1;
+	}
+	public class Selectable : UIBehaviour {
+		public bool interactable = true;
+	}
+	public class Button : Selectable {
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+	public class ScrollRect : UIBehaviour {
+		public RectTransform content, viewport;
+		public Vector2 normalizedPosition;
+		public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
+		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }
+	}
+	public class LayoutElement : UIBehaviour {
+		public float preferredWidth = -1, preferredHeight = -1;
+	}
+}
