@@ -15,7 +15,7 @@ public static class Scene {
 		C<Values>("Values", game).itemValueFactor = 1;
 		Player pl = C<Player>("Player", game);
 		pl.sprites = new[] { Spr("player") };
-		pl.startHP = 20; pl.startMP = 10; pl.mpFillRate = 0.2f;
+		pl.startHP = 30; pl.startMP = 12; pl.mpFillRate = 0.2f;
 		C<ItemsAttrs>("ItemsAttrs", game);
 		Items();
 		CastleAttrs ca = C<CastleAttrs>("CastleAttrs", game);
@@ -68,7 +68,7 @@ public static class Scene {
 			pages[k] = C<ShowHideArea>(shopPages[k], shop, k == 0).transform;
 		pages[6].gameObject.AddComponent<ScrollRect>();
 		pages[6] = pages[6].gameObject.transform; // the scroll view made it a RectTransform
-		Transform[] colls = { C<ShowHideArea>("MyCastles", coll).transform, V("Weapons", coll, "Weapons", false).transform,
+		Transform[] colls = { C<ShowHideArea>("MyCastles", coll).transform, V("WeaponsPage", coll, "Weapons", false).transform,
 			C<ShowHideArea>("Bestiary", coll, false).transform, C<ShowHideArea>("MyDragons", coll, false).transform, C<ShowHideArea>("Inventory", coll, false).transform };
 		colls[2].gameObject.AddComponent<MonsterMenuManager>();
 		mm.menus = new[] { Menu(main), Menu(map), Menu(shop, pages), Menu(coll, colls), Menu(edit), Menu(social) };
@@ -129,8 +129,8 @@ public static class Scene {
 		Text t = Tx(n, p);
 		MoneyView m = t.gameObject.AddComponent<MoneyView>();
 		m.text = t;
-		m.coinMark = V(n + ".coin", t.transform, "coins");
-		m.gemMark = V(n + ".gem", t.transform, "gems");
+		m.coinMark = V(n + ".coin", t.transform, "coins", false);
+		m.gemMark = V(n + ".gem", t.transform, "gems", false);
 		return m;
 	}
 
@@ -167,8 +167,10 @@ public static class Scene {
 		SpriteRenderer r = C<SpriteRenderer>(n + ".look", t.transform);
 		r.sprite = Spr(n);
 		t.rotations = new[] { new TileRotation { o = r.gameObject } };
-		if (click)
+		if (click) {
 			t.gameObject.AddComponent<BoxCollider2D>();
+			Tx(n + ".label", t.transform, n);
+		}
 		Engine.MakePrefab(t.gameObject);
 		return t;
 	}
@@ -244,7 +246,7 @@ public static class Scene {
 			MonsterRankAttrs[] ranks = new MonsterRankAttrs[6];
 			for (int k = 0; k < ranks.Length; k++)
 				ranks[k] = new MonsterRankAttrs { addStars = k };
-			a.monsterRarityAttrs[r] = new MonsterRarityAttrs { value = 100 * (r + 1) * (r + 1), minNumber = 1 + r, maxNumber = 2 + r, maxHP = 10 + 10 * r,
+			a.monsterRarityAttrs[r] = new MonsterRarityAttrs { value = 100 * (r + 1) * (r + 1), minNumber = 1 + r / 2, maxNumber = 2 + r / 2, maxHP = 8 + 6 * r,
 				stars = r + 1, prob = 100 / (r + 1), dropChance = 0.3f + 0.1f * r, effectLevel = r / 3, ranks = ranks, layoutSprite = Spr("rarity" + r) };
 		}
 		a.monstersAttrs = new[] {
@@ -373,6 +375,7 @@ public static class Scene {
 		c.transform.position = m.GetComponent<TileMap>().tileToPoint(i, j);
 		c.gameObject.AddComponent<BoxCollider2D>();
 		C<SpriteRenderer>(n + ".look", c.transform).sprite = Spr(n);
+		Tx(n + ".label", c.transform, n);
 		return c;
 	}
 
@@ -383,7 +386,7 @@ public static class Scene {
 	static void Door(string n, Map m, int j, bool prev) {
 		DungeonDoorButton d = Spot<DungeonDoorButton>(n, m, 0, j);
 		d.prev = prev;
-		d.renderer = d.GetComponentInChildren<SpriteRenderer>();
+		d.renderer = d.GetComponentInChildren<SpriteRenderer>(true);
 		d.lockSprite = Spr("doorLocked");
 		d.unlockSprite = Spr("doorOpen");
 	}

@@ -76,6 +76,7 @@ public class MonsterAttrs : SaveLoad {
 	    	m.stars = ((int) Mathf.Lerp(rarity0.stars, rarity1.stars, t) + rankAttrs.addStars)*3;
 	    	
 			m.startValue = (int)Mathf.Lerp(rarity0.value, rarity1.value, t) + rankAttrs.addValue + m.addValue;
+			m.value = m.startValue;
 			
 			m.missChance = rarity0.missChance;
 			m.criticalChance = rarity0.criticalChance;

@@ -18,6 +18,12 @@ public abstract class SaveLoad : MonoBehaviour {
 		}
 	}
 
+	// An object that is hidden (a beaten boss, a map left behind) keeps its data, as quitting only
+	// reaches active objects.
+	void OnDisable() {
+		save();
+	}
+
 	public abstract void save();
 
 	public abstract void load();

@@ -41,6 +41,10 @@ namespace UnityEngine {
 
 		public static bool Tap(GameObject go, string method, string arg = null) {
 			if (go == null || go.asset || !go.activeInHierarchy || go.GetComponents<Selectable>().Any(s => !s.interactable)) return false;
+			// Where buttons are wired to this method, one of them must be shown and interactable.
+			var wired = Scene().SelectMany(g => g.GetComponents<Button>()).Where(b => b.onClick.persistent.Any(p => p.method == method && (p.target as Component)?.gameObject == go)).ToList();
+			if (wired.Count > 0 && !wired.Any(b => b.gameObject.activeInHierarchy && b.interactable)) return false;
+			if (method == "SetActive" && arg != null) { go.SetActive(bool.Parse(arg)); Frame(TapDt); return true; }
 			foreach (var c in go.comps.ToArray()) {
 				var mi = Methods(c.GetType(), method).FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1));
 				if (mi == null) continue;

@@ -13,6 +13,9 @@ namespace UnityEngine.Events {
 		public void RemoveListener(UnityAction a) => calls.Remove(a);
 		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var a in calls.ToArray()) a(); }
+		// What the inspector wires (target object and method name); Engine.Tap presses it.
+		public List<(Object target, string method)> persistent = new List<(Object, string)>();
+		public void AddPersistent(Object target, string method) => persistent.Add((target, method));
 	}
 
 	[Serializable]

@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the start (example/) in a fresh process, fed with commands, as a person would.
+public class Start
+{
+	public readonly string dir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+	public string player = "player1";
+	public string error = "";
+
+	public string prefsFile => Path.Combine(dir, "prefs-" + player + ".txt");
+	public string cloudDir => Path.Combine(dir, "cloud");
+
+	public Start()
+	{
+		Directory.CreateDirectory(dir);
+	}
+
+	// Plays the commands (one a line) and returns what the start printed.
+	public string Run(params string[] commands)
+	{
+		ProcessStartInfo p = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\"") {
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = dir,
+		};
+		p.Environment["PREFS_FILE"] = prefsFile;
+		p.Environment["SAVE_CLOUD_DIR"] = cloudDir;
+		p.Environment["PLAYER_ID"] = player;
+		p.Environment["PLAYER_NAME"] = "Name of " + player;
+		using Process proc = Process.Start(p);
+		var err = proc.StandardError.ReadToEndAsync();
+		var output = proc.StandardOutput.ReadToEndAsync();
+		proc.StandardInput.Write(string.Join("\n", commands) + "\n");
+		proc.StandardInput.Close();
+		proc.WaitForExit(120000);
+		error = err.Result;
+		return output.Result;
+	}
+
+	// What the start saved, as the PlayerPrefs stand-in's file holds it.
+	public string Saved()
+	{
+		return File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : "";
+	}
+}
