@@ -33,7 +33,7 @@ public static class Program {
 			case "wait": Engine.Wait(F(a, 1)); break;
 			case "screen":
 				foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-					if (t.enabled && !string.IsNullOrEmpty(t.text))
+					if (t.enabled && !string.IsNullOrEmpty(t.text) && Seen(t.transform))
 						o.WriteLine(Path(t.transform) + ": " + t.text.Replace("\n", " / "));
 				break;
 			case "quit": return false;
@@ -44,6 +44,12 @@ public static class Program {
 
 	static float F(string[] a, int i) {
 		return a.Length > i ? float.Parse(a[i], CultureInfo.InvariantCulture) : 0;
+	}
+
+	// A text of the world (outside the Canvas) is on the screen only where the camera looks.
+	static bool Seen(Transform t) {
+		Vector3 s = Camera.main.WorldToScreenPoint(t.position);
+		return t.root.name == "Canvas" || s.x >= 0 && s.y >= 0 && s.x <= Screen.width && s.y <= Screen.height;
 	}
 
 	static string Path(Transform t) {

@@ -10,7 +10,17 @@ public static class Scene {
 
 	public static void Build() {
 		Engine.BeginScene();
+		// RANDOM_SEED=n makes a run repeatable; the engine seeds by the clock otherwise.
+		if (Environment.GetEnvironmentVariable("RANDOM_SEED") is string seed && seed != "")
+			UnityEngine.Random.InitState(int.Parse(seed));
 		Globals globals = C<Globals>("Globals", null);
+		// Globals' inspector switches, from settings: GLOBALS_FORCE_LANG=code; the others tick with "1".
+		globals.forceLang = Environment.GetEnvironmentVariable("GLOBALS_FORCE_LANG");
+		globals.resetGame = On("GLOBALS_RESET_GAME");
+		globals.tutorialOff = On("GLOBALS_TUTORIAL_OFF");
+		globals.maxMoney = On("GLOBALS_MAX_MONEY");
+		globals.maxCoins = On("GLOBALS_MAX_COINS");
+		globals.forceMissionPass = On("GLOBALS_FORCE_MISSION_PASS");
 		Transform game = G("Game", null);
 		C<Values>("Values", game).itemValueFactor = 1;
 		Player pl = C<Player>("Player", game);
@@ -30,7 +40,17 @@ public static class Scene {
 		C<Analytics>("Analytics", game);
 		C<ImageRequestManager>("ImageRequestManager", game);
 		C<TimeSystem>("TimeSystem", game);
-		C<Sun>("Sun", game).waterColor = new Color(0.3f, 0.5f, 0.8f);
+		Sun sun = C<Sun>("Sun", game);
+		sun.waterColor = new Color(0.3f, 0.5f, 0.8f);
+		Color night = new Color(0.25f, 0.3f, 0.6f), dusk = new Color(1, 0.7f, 0.5f);
+		sun.colors.SetKeys(new[] { new GradientColorKey(night, 0.2f), new GradientColorKey(dusk, 0.25f), new GradientColorKey(Color.white, 0.3f),
+			new GradientColorKey(Color.white, 0.78f), new GradientColorKey(dusk, 0.82f), new GradientColorKey(night, 0.86f) }, new GradientAlphaKey[0]);
+		Ambient<SoundEvent>("Rooster", game).time = 6;
+		SoundRandom birds = Ambient<SoundRandom>("Birds", game);
+		birds.t0 = 6; birds.t1 = 20; birds.minDelay = 5; birds.maxDelay = 15;
+		SoundTimeFade crickets = Ambient<SoundTimeFade>("Crickets", game);
+		crickets.gameObject.AddComponent<SoundFade>().speed = 0.5f;
+		crickets.t0 = 20; crickets.t1 = 6;
 		Manager manager = C<Manager>("Manager", game);
 		C<EditableLayers>("EditableLayers", game);
 		ContainerManager cm = C<ContainerManager>("ContainerManager", game);
@@ -66,8 +86,16 @@ public static class Scene {
 		Transform[] pages = new Transform[shopPages.Length];
 		for (int k = 0; k < pages.Length; k++)
 			pages[k] = C<ShowHideArea>(shopPages[k], shop, k == 0).transform;
-		pages[6].gameObject.AddComponent<ScrollRect>();
-		pages[6] = pages[6].gameObject.transform; // the scroll view made it a RectTransform
+		ScrollRect sr = pages[6].gameObject.AddComponent<ScrollRect>();
+		pages[6] = sr.content = (RectTransform)sr.transform; // the scroll view made it a RectTransform
+		sr.viewport = C<RectTransform>("ShopMoneyViewport", shop);
+		sr.viewport.sizeDelta = new Vector2(1280, 300);
+		Resources.Register("loading", Spr("loading"));
+		PageEvents pe = sr.gameObject.AddComponent<PageEvents>();
+		pe.opened.AddListener(FreeCoinManager.show);
+		pe.closed.AddListener(FreeCoinManager.hide);
+		Text cs = Tx("CollectionStars", coll);
+		cs.gameObject.AddComponent<PageEvents>().opened.AddListener(() => cs.text = DataProcess.instance.countStars().ToString());
 		Transform[] colls = { C<ShowHideArea>("MyCastles", coll).transform, V("WeaponsPage", coll, "Weapons", false).transform,
 			C<ShowHideArea>("Bestiary", coll, false).transform, C<ShowHideArea>("MyDragons", coll, false).transform, C<ShowHideArea>("Inventory", coll, false).transform };
 		colls[2].gameObject.AddComponent<MonsterMenuManager>();
@@ -78,7 +106,7 @@ public static class Scene {
 		Transform maps = G("Maps", map);
 		globals._maps = maps.gameObject.AddComponent<Maps>();
 		mm.mapsRoot = maps;
-		Maps(maps, ms.buttons.transform, cm.containerBase);
+		Maps(maps, ms.buttons.transform);
 		Screens(ui, social, manager);
 		Engine.EndScene();
 		Engine.Frame(0.02f);
@@ -86,6 +114,12 @@ public static class Scene {
 
 	// ---- makers
 	static Sprite Spr(string n) { return new Sprite(n, 64, 64); }
+
+	static T Ambient<T>(string n, Transform p) where T : Component {
+		return C<AudioSource>(n, p).gameObject.AddComponent<T>();
+	}
+
+	static bool On(string setting) { return Environment.GetEnvironmentVariable(setting) == "1"; }
 
 	static T C<T>(string n, Transform p, bool on = true) where T : Component {
 		GameObject g = new GameObject(n);
@@ -167,10 +201,9 @@ public static class Scene {
 		SpriteRenderer r = C<SpriteRenderer>(n + ".look", t.transform);
 		r.sprite = Spr(n);
 		t.rotations = new[] { new TileRotation { o = r.gameObject } };
-		if (click) {
+		if (click)
 			t.gameObject.AddComponent<BoxCollider2D>();
-			Tx(n + ".label", t.transform, n);
-		}
+		Tx(n + ".label", t.transform, n);
 		Engine.MakePrefab(t.gameObject);
 		return t;
 	}
@@ -196,6 +229,7 @@ public static class Scene {
 		Item("Bed", ItemType.Bed, 5, true, 0);
 		Item("Statue", ItemType.Others, 1000, false, 1).GetComponent<ItemValues>().rankLimit = new[] { 1, 1, 2, 2, 3, 3, 4, 4, 5, 5 };
 		Item("Fountain", ItemType.Others, 10, true, 0);
+		Item("Throne", ItemType.Others, 20, true, 3);
 		Item("RedDragon", ItemType.Others, 2000, false, 1).AddComponent<Dragon>();
 		Item("BlueDragon", ItemType.Others, 3, true, 1).AddComponent<Dragon>();
 		HuntCabinObject h = Item("HuntCabin", ItemType.Others, 1500, false, 1).AddComponent<HuntCabinObject>();
@@ -209,9 +243,14 @@ public static class Scene {
 		hu.noMonstersText = V("HuntCabinEmpty", hu.transform, "No monsters here", false);
 		Bait("LegendPotion", 800, 0, 60, 3);
 		Bait("NightPotion", 300, 1, 0, 5);
+		Bait("DayPotion", 300, 1, 3, 4);
+		Bait("LuckyPotion", 300, 3, 60, 6);
 		PowerupValues life = Item("LifePotion", ItemType.Others, 200, false, 0, false).AddComponent<PowerupValues>();
 		life.type = 3;
 		life.oneUse = false;
+		PowerupValues mana = Item("ManaPotion", ItemType.Others, 200, false, 0, false).AddComponent<PowerupValues>();
+		mana.type = 4;
+		mana.oneUse = false;
 		Item("PowerBoost", ItemType.Others, 400, false, 0, false).AddComponent<PowerupValues>().type = 0;
 		Item("Key", ItemType.Others, 1, true, 0, false, false);
 		Item("Artifact", ItemType.Others, 2, true, 0, false, false);
@@ -262,6 +301,8 @@ public static class Scene {
 		m[3].overrideDrop = "Artifact";
 		m[3].addDropChance = 1;
 		m[4].tile = phoenix = Tile("PhoenixTile");
+		m[4].addMinNumber = 8; // the legendary bird hits hard
+		m[4].addMaxNumber = 10;
 		phoenix.gameObject.AddComponent<MapButton>().onClick.AddListener(() => MonsterCatchManager.startHunt("Phoenix"));
 		m[5].boss = true;
 		m[5].minSize = 2;
@@ -385,17 +426,22 @@ public static class Scene {
 
 	static void Door(string n, Map m, int j, bool prev) {
 		DungeonDoorButton d = Spot<DungeonDoorButton>(n, m, 0, j);
+		d.GetComponentInChildren<Text>(true).gameObject.AddComponent<DoorLabel>();
 		d.prev = prev;
 		d.renderer = d.GetComponentInChildren<SpriteRenderer>(true);
 		d.lockSprite = Spr("doorLocked");
 		d.unlockSprite = Spr("doorOpen");
 	}
 
-	static void Maps(Transform maps, Transform buttons, TileObject chest) {
+	// The door's caption, bound to its getText as the editor's label is.
+	class DoorLabel : MonoBehaviour {
+		void OnEnable() { GetComponent<Text>().text = GetComponentInParent<DungeonDoorButton>().getText(); }
+	}
+
+	static void Maps(Transform maps, Transform buttons) {
 		Map w = MapObj(maps, "World", 0, true);
 		TileMapLayer objs = (TileMapLayer)w.objects;
-		objs.tilePlace = new[] { new TilePlace { i = 2, j = 2, tile = ((GameObject)Resources.Load("Objects/Objects/HuntCabin")).GetComponent<TileObject>() },
-			new TilePlace { i = 4, j = 6, tile = chest } };
+		objs.tilePlace = new[] { new TilePlace { i = 2, j = 2, tile = ((GameObject)Resources.Load("Objects/Objects/HuntCabin")).GetComponent<TileObject>() } };
 		w.gameObject.AddComponent<MonsterMap>().areas = new[] {
 			new MonsterMap.Area { i = 0, j = 0, lines = 3, cols = 8, monsters = new[] { "Slime", "Goblin" } },
 			new MonsterMap.Area { i = 3, j = 0, lines = 3, cols = 8, monsters = new[] { "Slime", "Wolf", "Troll" } } };
@@ -423,7 +469,16 @@ public static class Scene {
 		DialogButton npc = Spot<DialogButton>("Hermit", w, 0, 0);
 		npc.dialogNew = V("HermitNew", npc.transform, "!", false);
 		Spot<MapButton>("DungeonGate", w, 0, 7).onClick.AddListener(() => MenuManager.instance.goMapMenu("Dungeon1"));
-		Spot<ClickTile>("OldTree", w, 5, 0).gameObject.AddComponent<Shake>();
+		ClickTile tree = Spot<ClickTile>("OldTree", w, 5, 0);
+		tree.gameObject.AddComponent<Shake>();
+		Wind wind = tree.transform.GetChild(0).gameObject.AddComponent<Wind>();
+		wind.intensity = 0.3f;
+		wind.frequency = 2;
+		Water water = C<Water>("Water", w.transform);
+		water.gameObject.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Water"));
+		water.speed = new Vector2(1, 0.5f);
+		water.m = 0.05f;
+		water.m2 = 0.02f;
 		Hunt("SlimeNest", w, 1, 4, "Slime");
 		Hunt("GoblinCamp", w, 3, 4, "Goblin");
 		Hunt("WolfDen", w, 5, 5, "Wolf");
@@ -434,7 +489,7 @@ public static class Scene {
 		d1.nextDungeon = "Dungeon2";
 		d1.keys = 1;
 		d1.artifacts = 1;
-		d1.bossTrophy = 5;
+		d1.bossTrophy = 3;
 		d1.bossMonsterName = "Minotaur";
 		d1.bossSprite = Spr("Minotaur");
 		Door("Dungeon1Back", d1, 0, true);
@@ -452,6 +507,7 @@ public static class Scene {
 		Hunt("Dungeon2Trolls", d2, 3, 3, "Troll");
 
 		Map mp = MapObj(maps, "MultiplayerMap", 0, false);
+		mp.gameObject.AddComponent<MultiplayerMapEvents>();
 		Hunt("ArenaSlimes", mp, 2, 2, "Slime");
 		Hunt("ArenaWolves", mp, 3, 5, "Wolf");
 
@@ -462,7 +518,7 @@ public static class Scene {
 		bm.counterBase.image = Im("PotionCounter.image", bm.counterBase.transform);
 		Engine.MakePrefab(bm.counterBase.gameObject);
 		Transform baits = C<ShowHideArea>("BaitList", buttons).transform;
-		foreach (string n in new[] { "LegendPotion", "NightPotion" }) {
+		foreach (string n in new[] { "LegendPotion", "NightPotion", "DayPotion", "LuckyPotion" }) {
 			BaitUseItem r = B<BaitUseItem>("Use" + n, baits);
 			r.name = n;
 			r.nameText = Tx(r.gameObject.name + ".name", r.transform);
@@ -503,7 +559,7 @@ public static class Scene {
 
 	// ---- the lists of the shop and the collection
 	static void Lists(Transform[] shop, Transform[] coll) {
-		foreach (string n in new[] { "Sofa", "Bed", "Statue", "Fountain" })
+		foreach (string n in new[] { "Sofa", "Bed", "Statue", "Fountain", "Throne" })
 			ShopRow(n, shop[0]);
 		foreach (string n in castleNames) {
 			CastleItem r = B<CastleItem>("Shop" + n, shop[1]);
@@ -515,6 +571,7 @@ public static class Scene {
 			r.floorsText = Tx("Shop" + n + ".floors", r.transform);
 			r.limitText = Tx("Shop" + n + ".limit", r.transform);
 			r.buyView = V("Shop" + n + ".buy", r.transform, "Buy");
+			r.buyView.AddComponent<Button>().onClick.AddPersistent(r, "buy");
 			r.avalibleView = V("Shop" + n + ".owned", r.transform, "Owned");
 			r.gameObject.AddComponent<LockedView>().lockView = V("Shop" + n + ".locked", r.transform, "Locked");
 
@@ -538,7 +595,7 @@ public static class Scene {
 			d.quantityText = Tx("Select" + n + ".count", d.transform);
 			d.quantityView = d.quantityText.gameObject;
 		}
-		foreach (string n in new[] { "LegendPotion", "NightPotion", "LifePotion", "PowerBoost" })
+		foreach (string n in new[] { "LegendPotion", "NightPotion", "DayPotion", "LuckyPotion", "LifePotion", "ManaPotion", "PowerBoost" })
 			ShopRow(n, shop[3]);
 		Item hc = ShopRow("HuntCabin", shop[4]);
 		hc.gameObject.AddComponent<HuntCabinItem>().speedText = Tx("ShopHuntCabin.rate", hc.transform);
@@ -563,6 +620,7 @@ public static class Scene {
 			r.moneyView = Price(n + ".value", r.transform);
 			r.unknowValue = Tx(n + ".unknown", r.transform, "???");
 			r.sellButton = V(n + ".sell", r.transform, "Sell");
+			r.sellButton.AddComponent<Button>().onClick.AddPersistent(r, "remove");
 			r.sellMoneyView = Price(n + ".sellPrice", r.sellButton.transform);
 			r.bossText = Tx(n + ".boss", r.transform);
 			r.dungeonLevelText = r.bossText;
@@ -584,6 +642,8 @@ public static class Scene {
 		r.starsView = Xp(n + ".xp", r.transform);
 		r.buyButton = V(n + ".buy", r.transform, "Buy");
 		r.subButton = V(n + ".subscribe", r.transform, "Subscribe");
+		r.buyButton.AddComponent<Button>().onClick.AddPersistent(r, "add");
+		r.subButton.AddComponent<Button>().onClick.AddPersistent(r, "subscribe");
 		r.gameObject.AddComponent<LockedView>().lockView = V(n + ".locked", r.transform, "Locked");
 		return r;
 	}
@@ -598,6 +658,9 @@ public static class Scene {
 		r.image = Im(n + ".image", r.transform);
 		r.valueText = Tx(n + ".price", r.transform);
 		r.quantityText = Tx(n + ".amount", r.transform);
+		r.transform.localPosition = new Vector3(0, -250 * r.transform.GetSiblingIndex(), 0);
+		r.image.gameObject.AddComponent<ImageDynamicLoad>();
+		Resources.Register("Dynamic/" + n, Spr(n));
 	}
 
 	// ---- screens and their managers
@@ -622,7 +685,7 @@ public static class Scene {
 		b.normalSkillView = Skill("PrimarySkill", b.attackButtons.transform);
 		b.specialSkillView = Skill("SecondarySkill", b.attackButtons.transform);
 		b.powerups = G("BattlePowerups", bs).gameObject;
-		foreach (string n in new[] { "LifePotion", "PowerBoost" }) {
+		foreach (string n in new[] { "LifePotion", "ManaPotion", "PowerBoost" }) {
 			PowerupUseItem r = B<PowerupUseItem>("Use" + n, b.powerups.transform);
 			r.name = n;
 			r.view = r.gameObject;
@@ -645,8 +708,12 @@ public static class Scene {
 		t.background = G("TutorialBackground", t.transform, false).gameObject;
 		t.delay = 0.5f;
 		t.arrowDelay = 1;
-		t.steps = new[] { Step("tutorial_welcome", 0, null), Step("tutorial_shop", 1, Engine.Find("Money")), Step("tutorial_done", 0, null) };
+		GameObject nav = Engine.Find("MenuManager");
+		t.steps = new[] { Step("tutorial_welcome", 0, null), Step("tutorial_shop", 1, Engine.Find("Money")), Step("tutorial_castle", 2, nav),
+			Step("tutorial_sofa", 3, nav), Step("tutorial_select", 5, nav), Step("tutorial_done", 0, null) };
 		t.steps[1].waitActive = Engine.Find("ShopMenu");
+		t.steps[2].waitCastle = "Cottage";
+		t.steps[3].waitItem = "Sofa";
 
 		MsgManager msg = B<MsgManager>("MsgManager", ui);
 		msg.screen = G("MsgScreen", msg.transform, false).gameObject;
@@ -673,8 +740,12 @@ public static class Scene {
 		tm.trophyScreen = G("TrophyScreen", tm.transform, false).gameObject;
 		tm.image = Im("TrophyImage", tm.trophyScreen.transform);
 		tm.text = Tx("TrophyText", tm.trophyScreen.transform);
-		tm.trophys = Array.ConvertAll(new[] { "trophy_rich", "trophy_all_monsters", "trophy_collector", "trophy_castles", "trophy_all", "trophy_minotaur" },
+		// Five trophies: the code's conditions at 0, 1, 2 and 4; 3 (seven castles, out of reach with three) is the Minotaur's.
+		tm.trophys = Array.ConvertAll(new[] { "trophy_rich", "trophy_all_monsters", "trophy_collector", "trophy_minotaur", "trophy_all" },
 			k => new TrophyAttrs { text = k, sprite = Spr(k), boss = k == "trophy_minotaur" });
+		Transform shelf = G("TrophyShelf", Engine.Find("MainMenu").transform);
+		for (int k = 0; k < tm.trophys.Length; k++)
+			C<SpriteRenderer>("Trophy" + k, shelf).gameObject.AddComponent<Trophy>().i = k;
 		MonsterFoundManager mf = C<MonsterFoundManager>("MonsterFoundManager", ui);
 		mf.screen = G("MonsterFound", mf.transform, false).gameObject;
 		V("MonsterFoundTitle", mf.screen.transform, "New monster!");
@@ -695,6 +766,8 @@ public static class Scene {
 		cv.coinsView = Price("CastleView.gemPrice", cv.buyView.transform);
 		cv.buyMoneyView = cv.moneyView.gameObject;
 		cv.buyCoinsView = cv.coinsView.gameObject;
+		cv.buyMoneyView.AddComponent<Button>().onClick.AddPersistent(cv, "buyWithMoney");
+		cv.buyCoinsView.AddComponent<Button>().onClick.AddPersistent(cv, "buyWithCoins");
 		cv.orView = V("CastleView.or", cv.buyView.transform, "or");
 		ClassViewManager cl = B<ClassViewManager>("ClassViewManager", ui);
 		Transform cls = G("ClassView", cl.transform, false);
@@ -705,6 +778,7 @@ public static class Scene {
 		cl.emptyText = Tx("ClassView.toNext", cls);
 		cl.fillBar = (RectTransform)C<LayoutElement>("ClassView.fill", C<RectTransform>("ClassView.bar", cls)).transform;
 		cl.barView = cl.fillBar.parent.gameObject.AddComponent<BarView>();
+		cl.barView.image = Im("ClassView.barImage", cl.barView.transform);
 		cl.xpView = V("ClassView.next", cls, "XP to the next rank");
 		cl.maxRankView = V("ClassView.top", cls, "Top rank");
 
@@ -724,6 +798,8 @@ public static class Scene {
 		mi.rewardView = Price("MissionReward", mis);
 		mi.acceptButton = V("MissionAccept", mis, "Accept");
 		mi.completeButton = V("MissionComplete", mis, "Complete");
+		mi.acceptButton.AddComponent<Button>().onClick.AddPersistent(mi, "accept");
+		mi.completeButton.AddComponent<Button>().onClick.AddPersistent(mi, "complete");
 		GenericNPC g = B<GenericNPC>("GenericNPC", ui, false);
 		g.image = Im("GenericNPC.image", g.transform);
 		g.missionNameText = Tx("GenericNPC.name", g.transform);
@@ -731,6 +807,7 @@ public static class Scene {
 		g.taskRequiresView = G("GenericNPC.requires", g.transform).gameObject;
 		g.missionNormalView = V("GenericNPC.missing", g.transform, "You don't have everything yet");
 		g.missionEndView = V("GenericNPC.complete", g.transform, "Complete");
+		g.missionEndView.AddComponent<Button>().onClick.AddPersistent(g, "complete");
 		g.missionBase = req;
 		C<GenericMissionScreen>("GenericMissionScreen", ui).npc = g;
 
@@ -741,6 +818,10 @@ public static class Scene {
 		mb.endScreen.text = mb.endScreen.GetComponent<Text>();
 		mb.waitRoomScreen = Tx("MultiplayerWaitRoom", mb.transform, "", false).gameObject.AddComponent<MultiplayerWaitRoomScreen>();
 		mb.waitRoomScreen.text = mb.waitRoomScreen.GetComponent<Text>();
+		C<GooglePlayGames.Opponent>("Opponent", null);
+		mb.start.AddComponent<Button>().onClick.AddPersistent(mb, "ready");
+		mb.waitRoomScreen.gameObject.AddComponent<Button>().onClick.AddPersistent(mb, "cancel");
+		V("GiveUp", Engine.Find("MultiplayerMap").transform, "Give up").AddComponent<Button>().onClick.AddPersistent(mb, "giveUp");
 		MultiplayerSocial ms = B<MultiplayerSocial>("MultiplayerSocial", ui);
 		ms.listView = G("PlayerList", social).gameObject;
 		ms.itemBase = B<DataCloudItem>("PlayerRow", null);
@@ -753,10 +834,12 @@ public static class Scene {
 		fc.button = V("FreeCoinButton", fc.transform, "Free gems!", false);
 		fc.interval = 120;
 		fc.showDuration = 30;
+		fc.button.AddComponent<Button>().onClick.AddPersistent(fc, "press");
 		CrossAppManager ca = B<CrossAppManager>("CrossAppManager", ui);
 		ca.button = V("CrossAppButton", ca.transform, "Try our other game!", false);
 		ca.interval = 5;
 		ca.showDuration = 30;
+		ca.button.AddComponent<Button>().onClick.AddPersistent(ca, "press");
 	}
 
 	static BattleEntity Entity(string n, Transform p, bool mana) {

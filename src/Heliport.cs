@@ -14,6 +14,9 @@ public class Heliport : SaveLoad
 	// The dragon here (its GameObject is named as its item), or null.
 	public TileObject get()
 	{
+		// A hidden castle's heliport has not started yet: its saved dragon is read on demand.
+		if (!loaded)
+			load();
 		return dragon;
 	}
 

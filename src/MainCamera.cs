@@ -1,15 +1,17 @@
 using UnityEngine;
 
-// On the main camera: pans it with drags and keeps its starting size.
+// On the main camera: pans it with drags and keeps its starting view.
 public class MainCamera : MonoBehaviour {
 	static MainCamera c;
 	Camera cam;
 	float startSize;
+	Vector3 startPosition;
 
 	void Awake() {
 		c = this;
 		cam = GetComponent<Camera>();
 		startSize = cam.orthographicSize;
+		startPosition = transform.position;
 	}
 
 	// delta in screen pixels; the world follows the finger.
@@ -18,8 +20,10 @@ public class MainCamera : MonoBehaviour {
 		c.transform.position -= new Vector3(delta.x * unit, delta.y * unit, 0);
 	}
 
+	// The starting view: the map screens have no pan of their own to bring a panned camera back.
 	public static void resetSize() {
 		c.cam.orthographicSize = c.startSize;
+		c.transform.position = c.startPosition;
 	}
 
 	public static Bounds getVisibleArea() {

@@ -22,12 +22,14 @@ public class MenuManager : MonoBehaviour {
 	// path: "menu,submenu,pos" with pos the scroll position 0-1 of the submenu.
 	public void goDirect(string path) {
 		string[] p = path.Split(',');
-		int sub = p.Length > 1 ? int.Parse(p[1]) : -1;
-		open(int.Parse(p[0]), sub);
+		int menu = int.Parse(p[0]);
+		// A menu without that submenu opens alone.
+		int sub = p.Length > 1 && int.Parse(p[1]) < menus[menu].submenus.Length ? int.Parse(p[1]) : -1;
+		open(menu, sub);
 		if (p.Length > 2 && sub >= 0) {
 			// A comma decimal separator splits pos in two parts.
 			float pos = float.Parse(string.Join(".", p, 2, p.Length - 2), CultureInfo.InvariantCulture);
-			ScrollRect s = menus[int.Parse(p[0])].submenus[sub].GetComponentInChildren<ScrollRect>(true);
+			ScrollRect s = menus[menu].submenus[sub].GetComponentInChildren<ScrollRect>(true);
 			if (s != null)
 				s.normalizedPosition = new Vector2(pos, pos);
 		}

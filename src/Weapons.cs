@@ -101,7 +101,7 @@ public class Weapons : SaveLoad
 		SecurePrefs.instance.disableUpload();
 		for(int i = 0; i < weapons.Length; i++)
 		{
-			weapons[i].available = SecurePrefs.instance.getInt("weapon" + i +".a=", 0) == 1 ? true : false;
+			weapons[i].available = SecurePrefs.instance.getInt("weapon" + i +".a=", i == 0 ? 1 : 0) == 1 ? true : false;
 		}
 		actual = Mathf.Max(0, SecurePrefs.instance.getInt("actual_weapon="));
 		SecurePrefs.instance.enableUpload();

@@ -8,6 +8,7 @@ public class Start
 	public readonly string dir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
 	public string player = "player1";
 	public string error = "";
+	public readonly System.Collections.Generic.Dictionary<string, string> env = new System.Collections.Generic.Dictionary<string, string>(); // more settings for the start
 
 	public string prefsFile => Path.Combine(dir, "prefs-" + player + ".txt");
 	public string cloudDir => Path.Combine(dir, "cloud");
@@ -27,10 +28,20 @@ public class Start
 		p.Environment["SAVE_CLOUD_DIR"] = cloudDir;
 		p.Environment["PLAYER_ID"] = player;
 		p.Environment["PLAYER_NAME"] = "Name of " + player;
+		p.Environment["RANDOM_SEED"] = "1";
+		foreach (var kv in env)
+			p.Environment[kv.Key] = kv.Value;
 		using Process proc = Process.Start(p);
 		var err = proc.StandardError.ReadToEndAsync();
 		var output = proc.StandardOutput.ReadToEndAsync();
-		proc.StandardInput.Write(string.Join("\n", commands) + "\n");
+		// "sleep SECONDS" is the person waiting in real time before typing on (no command is sent).
+		foreach (string c in commands) {
+			if (c.StartsWith("sleep ")) {
+				proc.StandardInput.Flush();
+				System.Threading.Thread.Sleep((int)(double.Parse(c.Substring(6), System.Globalization.CultureInfo.InvariantCulture) * 1000));
+			} else
+				proc.StandardInput.WriteLine(c);
+		}
 		proc.StandardInput.Close();
 		proc.WaitForExit(120000);
 		error = err.Result;

@@ -36,7 +36,11 @@ namespace GooglePlayGames
 		public void SendMessage(bool reliable, string participantId, byte[] data)
 		{
 			if (participantId == opponent.ParticipantId && room.Contains(opponent))
+			{
 				sent.Add(data);
+				// The opponent's device sees the type and the first int (castle id, score).
+				System.Console.WriteLine("[realtime] sent " + data[0] + (data.Length >= 5 ? " " + System.BitConverter.ToInt32(data, 1) : ""));
+			}
 		}
 
 		public List<Participant> GetConnectedParticipants()

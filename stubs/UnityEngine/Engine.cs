@@ -26,8 +26,13 @@ namespace UnityEngine {
 		public static void Frame(float dt) {
 			Time.Advance(dt);
 			var bs = new List<Behaviour>();
-			foreach (var g in Scene()) foreach (var c in g.comps) if (c is Behaviour b) bs.Add(b);
-			foreach (var b in bs) if (b.on && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
+			var seen = new HashSet<Behaviour>();
+			// Behaviours that the Starts create start too, before this frame's Updates.
+			for (int n = 0; ; ) {
+				foreach (var g in Scene()) foreach (var c in g.comps) if (c is Behaviour b && seen.Add(b)) bs.Add(b);
+				if (n == bs.Count) break;
+				for (; n < bs.Count; n++) if (bs[n].on && !bs[n].started && !bs[n].destroyed) { bs[n].started = true; Call(bs[n], "Start"); }
+			}
 			foreach (var b in bs) if (b.on && b.started && !b.destroyed) Call(b, "Update");
 			foreach (var i in invokes.Where(i => i.t <= Time.time).ToArray()) {
 				invokes.Remove(i);
@@ -193,6 +198,7 @@ namespace UnityEngine {
 				case null: return null;
 				case Object o: return map.TryGetValue(o, out var n) ? n : o;
 				case Delegate d: return d.Target is Object t && map.TryGetValue(t, out var nt) ? Delegate.CreateDelegate(d.GetType(), nt, d.Method) : d;
+				case ValueTuple<Object, string> w: return (CopyVal(w.Item1, map, depth) as Object, w.Item2); // a wired button's target
 				case Array a:
 					var r = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++) r.SetValue(CopyVal(a.GetValue(i), map, depth), i);

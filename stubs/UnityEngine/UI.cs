@@ -60,8 +60,10 @@ namespace UnityEngine.UI {
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
-	public class ScrollRect : UIBehaviour {
+	public class ScrollRect : UIBehaviour, IDragHandler {
 		public RectTransform content, viewport;
+		// A drag moves the content with the pointer (no elasticity or inertia).
+		public void OnDrag(PointerEventData e) { if (content != null) content.anchoredPosition += e.delta; }
 		public Vector2 normalizedPosition;
 		public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
 		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }

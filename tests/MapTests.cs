@@ -1,0 +1,205 @@
+using System.IO;
+using System.Threading;
+using Xunit;
+
+// Issue 7, the start: maps, dungeons, missions, containers and hunting cabins.
+public class MapTests
+{
+	const string Mark = "--";
+
+	static string[] Parts(string o) { return o.Split("unknown command " + Mark); }
+
+	static int Count(string o, string s) { return o.Split(s).Length - 1; }
+
+	static string Mission(string o) { return string.Join("\n", System.Array.FindAll(o.Split('\n'), l => l.Contains("MissionPanel"))); }
+
+	static Start Seeded(params string[] lines)
+	{
+		Start s = new Start();
+		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\n" + string.Join("\n", lines) + "\n");
+		return s;
+	}
+
+	[Fact]
+	public void DungeonDoorsOpenWithKeysAndStayOpen()
+	{
+		Start s = Seeded("I\tMinotaurDefeat=\t1", "I\tDungeonDoorOpen_1_1=\t1", "I\titemsKey.c=\t3");
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu Dungeon1", "screen", Mark, "click Dungeon1Next", "click Dungeon2Next", "screen", Mark,
+			"tap GenericNPC complete", "screen"));
+		Assert.Contains("Dungeon1Back.label: World", p[0]);
+		Assert.Contains("Dungeon1Next.label: Level 2", p[0]);
+		Assert.DoesNotContain("Dungeon1Boss", p[0]);
+		Assert.Contains("Dungeon2Back.label: Level 1", p[1]);
+		Assert.Contains("GenericNPC.text: This door opens with 2 keys: one for the lock and 1 for the bolts.", p[1]);
+		Assert.Contains("RequireRow.count: 2/2", p[1]);
+		Assert.Contains("Maps/World/Hermit", p[2]);
+		Assert.DoesNotContain("GenericNPC", p[2]);
+		Assert.Contains("I\titemsKey.c=\t1", s.Saved());
+		string o = s.Run("tap MenuManager goMapMenu Dungeon2", "click Dungeon2Next", "screen");
+		Assert.Contains("Maps/World/Hermit", o);
+		Assert.DoesNotContain("GenericNPC", o);
+		Assert.Equal("", s.error);
+	}
+
+	[Fact]
+	public void BeatingTheBossOpensTheNextDoor()
+	{
+		Start s = new Start();
+		string[] cmds = new string[50];
+		cmds[0] = "tap Tutorial Yes";
+		cmds[1] = "tap MenuManager goDirect 2,5";
+		cmds[2] = "tap ShopArtifact add";
+		cmds[3] = "tap MenuManager goDirect 2,3";
+		cmds[4] = "tap ShopPowerBoost add";
+		cmds[5] = "tap MenuManager goMapMenu Dungeon1";
+		cmds[6] = "click Dungeon1Boss";
+		cmds[7] = "tap GenericNPC complete";
+		cmds[8] = "wait 1";
+		cmds[9] = "tap UsePowerBoost use";
+		for (int k = 10; k < 44; k += 2) {
+			cmds[k] = "tap MonsterCatchManager attack true";
+			cmds[k + 1] = "wait 1.5";
+		}
+		cmds[44] = "wait 3";
+		cmds[45] = "screen";
+		cmds[46] = Mark;
+		cmds[47] = "click Dungeon1Next";
+		cmds[48] = "screen";
+		cmds[49] = "quit";
+		string[] p = Parts(s.Run(cmds));
+		Assert.Contains("TrophyText: Minotaur slayer", p[0]);
+		Assert.DoesNotContain("Dungeon1Boss", p[0]);
+		Assert.Contains("Maps/Dungeon2/", p[1]);
+		Assert.Contains("I\titemsArtifact.c=\t0", s.Saved());
+		string o = s.Run("tap MenuManager goMapMenu Dungeon1", "screen", Mark, "click Dungeon1Next", "screen");
+		Assert.DoesNotContain("Dungeon1Boss", o);
+		Assert.Contains("Maps/Dungeon2/", Parts(o)[1]);
+		Assert.Contains("I\tMinotaurDefeat=\t1", s.Saved());
+	}
+
+	[Fact]
+	public void NpcMissionTakesItsMonstersAndGivesTheReward()
+	{
+		Start s = Seeded("I\tM0.q=\t3", "I\tM0.k=\t1");
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "click Hermit", "tap MissionScreen complete", "screen", Mark,
+			"tap MissionScreen accept", "tap MissionScreen complete", "screen", Mark, "tap RewardScreen hide", "click Hermit", "tap MissionScreen accept"));
+		Assert.Contains("refused", p[0]);
+		Assert.Contains("MissionName: Slime trouble", p[0]);
+		Assert.Contains("MissionText: Slimes are everywhere! Catch 2 of them.", p[0]);
+		Assert.Contains("RequireRow.count: 2/2", p[0]);
+		Assert.Contains("RewardValue: 250", p[1]);
+		Assert.Contains("I\tM0.q=\t1", s.Saved());
+		Assert.Contains("I\tactualMission0\t1", s.Saved());
+		Assert.Contains("I\taccept0\t1", s.Saved());
+		string o = s.Run("tap MenuManager goMapMenu World", "click GoblinCamp", "wait 1", "screen");
+		Assert.Contains("BattleMonster.name: Goblin king", o);
+	}
+
+	[Fact]
+	public void GenericMissionDialogCoversTheMapButtons()
+	{
+		Start s = new Start();
+		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,3", "tap ShopLegendPotion add", "tap MenuManager goMapMenu Dungeon1",
+			"screen", Mark, "click Dungeon1Boss", "screen", Mark, "tap GenericNPC complete", "tap GenericNPC end", "screen"));
+		Assert.Contains("MapButtons/", p[0]);
+		Assert.DoesNotContain("MapButtons/", p[1]);
+		Assert.Contains("GenericNPC.name: The Minotaur's lair", p[1]);
+		Assert.Contains("GenericNPC.text: Bring 1 artifact to wake the Minotaur.", p[1]);
+		Assert.Equal(1, Count(p[1], "RequireRow.name: Artifact"));
+		Assert.Contains("RequireRow.count: 0/1", p[1]);
+		Assert.DoesNotContain("GenericNPC.complete", p[1]);
+		Assert.Contains("refused", p[2]);
+		Assert.DoesNotContain("GenericNPC", p[2]);
+		Assert.Contains("MapButtons/", p[2]);
+		Assert.DoesNotContain("BattleScreen", p[2]);
+	}
+
+	[Fact]
+	public void ContainerGivesItsRewardOnce()
+	{
+		Start s = new Start();
+		string[] p = Parts(s.Run("tap Tutorial Yes", "wait 61", "tap MenuManager goMapMenu World", "screen", Mark, "click Chest(Clone)", "wait 2", "screen"));
+		Assert.Contains("Generated Container!", p[0]);
+		Assert.Equal(1, Count(p[0], "Chest.label"));
+		Assert.DoesNotContain("Chest", p[1]);
+		Assert.Contains("RewardText: You found", p[1]);
+		Assert.True(p[1].Contains("RewardValue: 500") && s.Saved().Contains("I\tmoney\t12500") || p[1].Contains("RewardValue: 1") && s.Saved().Contains("I\tp_money\t3"), p[1]);
+	}
+
+	[Fact]
+	public void LegendPotionCallsALegendaryMonster()
+	{
+		Start s = new Start();
+		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,3", "tap ShopLegendPotion add", "tap MenuManager goMapMenu World",
+			"wait 11", "screen", Mark, "tap UseLegendPotion use", "wait 11", "screen"));
+		Assert.DoesNotContain("PhoenixTile", p[0]);
+		Assert.Contains("WorldObjects/PhoenixTile(Clone)", p[1]);
+	}
+
+	[Fact]
+	public void HuntCabinFillsOverTimeAcrossLaunches()
+	{
+		Start s = new Start();
+		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,4", "screen", Mark, "tap MenuManager goMapMenu World", "screen", Mark,
+			"click HuntCabin(Clone)", "wait 0.5", "screen", Mark, "click OldTree", "wait 0.5", "screen"));
+		Assert.Contains("ShopHuntCabin.rate: 5400/hour", p[0]);
+		Assert.Contains("HuntCabin(Clone)/HuntCabin.label", p[1]);
+		Assert.DoesNotContain("Full!", p[1]);
+		Assert.Equal(9, Count(p[2], "AreaTile.label"));
+		Assert.DoesNotContain("AreaTile", p[3]);
+		Thread.Sleep(2500);
+		p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap HuntCabin unload", "screen"));
+		Assert.Contains("HuntCabinFull: Full!", p[0]);
+		Assert.Contains("Unload_trap", p[1]);
+		Assert.DoesNotContain("Full!", p[1]);
+		Assert.Contains("I\tM0.q=\t3", s.Saved());
+	}
+
+	// Rules the jobs rest on.
+
+	[Fact]
+	public void DoorsStayShutUntilTheBossFallsAndTheKeysAreThere()
+	{
+		Start s = Seeded("I\titemsKey.c=\t1");
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu Dungeon1", "click Dungeon1Next", "screen", Mark, "tap MenuManager goMapMenu Dungeon2",
+			"click Dungeon2Next", "tap GenericNPC complete", "tap GenericNPC end", "click Dungeon2Back", "screen", Mark, "click Dungeon1Back", "screen"));
+		Assert.Contains("MsgText: Defeat the boss first", p[0]);
+		Assert.Contains("refused", p[1]);
+		Assert.Contains("Maps/Dungeon1/", p[1]);
+		Assert.Contains("Maps/World/", p[2]);
+		Assert.Contains("I\titemsKey.c=\t1", s.Saved());
+		Assert.Contains("I\tDungeonDoorOpen_1_2=\t0", s.Saved());
+	}
+
+	[Fact]
+	public void MissionsNeedTheirRequirementsUnlessForcedThenComeFromTheSeed()
+	{
+		Start s = Seeded();
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "click Hermit", "tap MissionScreen accept", "tap MissionScreen complete", "screen"));
+		Assert.Contains("MissionName: Slime trouble", p[0]);
+		Assert.DoesNotContain("RewardText", p[0]);
+		s.env["GLOBALS_FORCE_MISSION_PASS"] = "1";
+		s.Run("tap MenuManager goMapMenu World", "click Hermit", "tap MissionScreen complete", "tap RewardScreen hide",
+			"click Hermit", "tap MissionScreen accept", "tap MissionScreen complete", "tap RewardScreen hide");
+		Assert.Contains("I\tactualMission0\t2", s.Saved());
+		string first = Mission(s.Run("tap MenuManager goMapMenu World", "click Hermit", "screen"));
+		Assert.Contains("MissionName: A new request", first);
+		Assert.Equal(first, Mission(s.Run("tap MenuManager goMapMenu World", "click Hermit", "screen")));
+		s.Run("tap MenuManager goMapMenu World", "click Hermit", "tap MissionScreen accept", "tap MissionScreen complete");
+		Assert.DoesNotContain("I\tmissionSeed0\t0", s.Saved());
+		Assert.Contains("I\tactualMission0\t2", s.Saved());
+	}
+
+	[Fact]
+	public void ContainerComesAfterTheDelayOnTheNextMapOpened()
+	{
+		Start s = new Start();
+		string o = s.Run("tap Tutorial Yes", "wait 30", "tap MenuManager goMapMenu World", "screen", Mark, "wait 31", "tap MenuManager goMapMenu World", "screen", Mark,
+			"tap MenuManager goMapMenu Dungeon1", "screen");
+		string[] p = Parts(o);
+		Assert.Equal(1, Count(o, "Generated Container!"));
+		Assert.DoesNotContain("Chest", p[0]);
+		Assert.DoesNotContain("Chest", p[1]);
+		Assert.Contains("Dungeon1Objects/Chest(Clone)", p[2]);
+	}
+}

@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 8: trophies, the tutorial and the living world.
+public class WorldTests
+{
+	static string[] Parts(string o) { return o.Split("unknown command --"); }
+
+	// The start's scene in this process, tutorial done, on a fresh save.
+	internal static void Build(bool tutorialDone = true)
+	{
+		Engine.Reset();
+		Start saves = new Start();
+		Environment.SetEnvironmentVariable("PREFS_FILE", saves.prefsFile);
+		Environment.SetEnvironmentVariable("SAVE_CLOUD_DIR", saves.cloudDir);
+		Scene.Build();
+		if (tutorialDone)
+			Engine.Tap(Engine.Find("Tutorial"), "Yes", null);
+	}
+
+	static void Run(string line) { Program.Run(line, TextWriter.Null); }
+
+	static bool Playing(string n) { return Engine.Find(n).GetComponent<AudioSource>().isPlaying; }
+
+	[Fact]
+	public void TrophiesUnlockOnceWithTheAllTrophiesOneLastAndAreKept()
+	{
+		var s = new Start();
+		// Saved progress meeting every condition: a million coins, every monster met, 1001 caught.
+		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\nI\tmoney\t1000001\nI\tMonstersCollected\t1001\n"
+			+ string.Concat(Enumerable.Range(0, 6).Select(k => "I\tM" + k + ".k=\t1\n")));
+		string o = s.Run("wait 2", "screen");
+		Assert.Contains("TrophyText: Champion: every trophy", o);
+		foreach (int k in new[] { 0, 1, 2, 4 })
+			Assert.Contains("[social] achievement " + k + " unlocked", o);
+		Assert.DoesNotContain("achievement 3", o);
+		Assert.Contains("I\tTrophy2\t1", s.Saved());
+		Assert.DoesNotContain("TrophyText", s.Run("wait 2", "screen"));
+	}
+
+	[Fact]
+	public void BossTrophyUnlocksOnceAndTheShelfShowsUnlockedOnes()
+	{
+		Build();
+		TrophyManager.unlock(3);
+		Engine.Frame(0.1f);
+		Assert.Equal("Minotaur slayer", Engine.Find("TrophyText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.True(Engine.Find("Trophy3").GetComponent<Renderer>().enabled);
+		Assert.False(Engine.Find("Trophy0").GetComponent<Renderer>().enabled);
+		Run("tap TrophyScreen SetActive false");
+		TrophyManager.unlock(3);
+		Assert.False(Engine.Find("TrophyScreen").activeSelf);
+	}
+
+	[Fact]
+	public void TutorialStepsWaitForTheirGoalsAndOnlyTheirButtonsWork()
+	{
+		var s = new Start();
+		string[] o = Parts(s.Run("wait 1", "screen", "tap Money click", "--", "tap Tutorial nextStep", "wait 1", "screen", "tap Gems click", "tap Money click", "--",
+			"wait 1", "screen", "tap MenuManager goDirect 2,1,0", "tap ShopCottage buy", "--", "wait 1", "screen", "tap MenuManager goDirect 2,0,0", "tap ShopSofa add", "--",
+			"wait 1", "screen", "tap MenuManager goMapMenu World", "click HuntCabin(Clone)", "--", "wait 1", "screen", "tap Tutorial nextStep", "wait 1", "--", "screen"));
+		string[] texts = { "Welcome", "Tap your coins", "Every lord", "Now buy a sofa", "Open the world map", "Have fun" };
+		for (int k = 0; k < texts.Length; k++)
+			Assert.Contains("TutorialText: " + texts[k], o[k]);
+		Assert.Contains("refused", o[0]);
+		Assert.Contains("refused", o[1]);
+		Assert.Contains("TutorialNext: Next", o[5]);
+		Assert.DoesNotContain("TutorialNext", o[2]);
+		Assert.Equal(2, o.Sum(p => p.Split("refused").Length - 1));
+		Assert.DoesNotContain("Tutorial", o[6]);
+		Assert.DoesNotContain("TutorialText", s.Run("wait 1", "screen"));
+	}
+
+	// The wait modes the start's steps do not use: an object hidden, a weapon gained.
+	[Fact]
+	public void StepsWaitingForAHiddenObjectOrAWeaponMoveOnWhenMet()
+	{
+		Build(false);
+		TutorialManager t = Engine.Find("Tutorial").GetComponent<TutorialManager>();
+		GameObject hud = Engine.Find("Hud");
+		t.steps = new[] { new Step { text = new TextLang { key = "a" }, waitMode = 1, waitDisable = hud },
+			new Step { text = new TextLang { key = "b" }, waitMode = 4, waitWeapon = "Staff" }, new Step { text = new TextLang { key = "c" } } };
+		Engine.Wait(1);
+		Assert.Equal("a", t.text.text);
+		hud.SetActive(false);
+		Engine.Wait(1);
+		Assert.Equal("b", t.text.text);
+		Engine.Wait(1);
+		Assert.True(t.screen.activeSelf);
+		Globals.weapons.get("Staff").available = true;
+		Engine.Wait(1);
+		Assert.Equal("c", t.text.text);
+		Assert.True(t.nextButton.activeSelf);
+	}
+
+	[Fact]
+	public void AYesEndsTheTutorialAndOpensWhatItGates()
+	{
+		var s = new Start();
+		string[] o = Parts(s.Run("tap Money click", "wait 310", "screen", "--", "tap Tutorial Yes", "wait 1", "screen"));
+		Assert.Contains("TutorialText", o[0]);
+		Assert.DoesNotContain("CrossAppButton", o[0]);
+		Assert.DoesNotContain("FreeCoinButton", o[0]);
+		Assert.Contains("CrossAppButton: Try our other game!", o[1]);
+		Assert.Contains("FreeCoinButton: Free gems!", o[1]);
+		Assert.DoesNotContain("Tutorial", o[1]);
+		Assert.Contains("I\tTutorial\t1", s.Saved());
+	}
+
+	[Fact]
+	public void TheWorldLivesThroughDayAndNight()
+	{
+		Build();
+		Run("tap MenuManager goMapMenu World");
+		Engine.Wait(1);
+		Assert.Equal(new Color(0.3f, 0.5f, 0.8f), Camera.main.backgroundColor);
+		Assert.True(Playing("Birds"));
+		Assert.False(Playing("Crickets") || Playing("Rooster"));
+		GameObject cloud = Engine.Find("Cloud(Clone)");
+		Vector3 at = cloud.transform.position;
+		Material water = Engine.Find("Water").GetComponent<MeshRenderer>().material;
+		Vector2 flow = water.GetTextureOffset("_MainTex");
+		Quaternion leaves = Engine.Find("OldTree.look").transform.rotation;
+		Engine.Wait(1);
+		Assert.True(cloud.transform.position.x > at.x);
+		Assert.NotEqual(flow, water.GetTextureOffset("_MainTex"));
+		Assert.NotEqual(leaves, Engine.Find("OldTree.look").transform.rotation);
+
+		Transform tree = Engine.Find("OldTree").transform;
+		Vector3 still = tree.localPosition;
+		Run("click OldTree");
+		Engine.Frame(0.02f);
+		Assert.NotEqual(still, tree.localPosition);
+		Engine.Wait(1);
+		Assert.Equal(still, tree.localPosition);
+		Run("click DungeonGate");
+		Assert.True(Engine.Find("Dungeon1").activeInHierarchy);
+		Run("tap MenuManager goMapMenu World");
+		Engine.Wait(40);
+		Assert.True(cloud == null);
+		Engine.Wait(290);
+		Assert.True(TimeSystem.isNight());
+		Assert.True(Camera.main.backgroundColor.b < 0.5f);
+		Assert.True(Playing("Crickets"));
+		Engine.Wait(230);
+		Assert.True(Playing("Rooster"));
+		Assert.False(Playing("Crickets"));
+	}
+
+	[Fact]
+	public void ClockMovesOnToDayOrNightAcrossMidnightAndAShakeReturnsHome()
+	{
+		Engine.Reset();
+		Engine.BeginScene();
+		new GameObject("Clock").AddComponent<TimeSystem>();
+		Shake shake = new GameObject("Tree").AddComponent<Shake>();
+		Engine.EndScene();
+		Assert.False(TimeSystem.isNight());
+		TimeSystem.setToNight();
+		Assert.Equal(20f, TimeSystem.getTime(), 3);
+		Assert.True(TimeSystem.isNight());
+		TimeSystem.setToDay();
+		Assert.Equal(6f, TimeSystem.getTime(), 3);
+		Assert.Equal(1, TimeSystem.getDay());
+		Assert.False(TimeSystem.isNight());
+		TimeSystem.setToNight();
+		Engine.Wait(175);
+		Assert.Equal(2, TimeSystem.getDay());
+		Assert.True(TimeSystem.isNight());
+
+		Vector3 home = new Vector3(1, 2, 0);
+		shake.transform.localPosition = home;
+		shake.shake(1, 3, 0.5f);
+		Engine.Frame(0.1f);
+		Assert.NotEqual(home, shake.transform.localPosition);
+		shake.shake(1, 3, 0.5f);
+		Engine.Wait(1.5f);
+		Assert.Equal(home, shake.transform.localPosition);
+	}
+}
