@@ -417,6 +417,12 @@ public static class Scene {
 		c.gameObject.AddComponent<BoxCollider2D>();
 		C<SpriteRenderer>(n + ".look", c.transform).sprite = Spr(n);
 		Tx(n + ".label", c.transform, n);
+		// It takes its tile on the map's objects layer, so nothing is placed over it.
+		TileObject t = c.gameObject.AddComponent<TileObject>();
+		t.i = i; t.j = j; t.map = m.objects;
+		TileMap tm = m.GetComponent<TileMap>();
+		if (m.objects.map == null) m.objects.map = new TileObject[tm.lines, tm.cols];
+		m.objects.map[i, j] = t;
 		return c;
 	}
 

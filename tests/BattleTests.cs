@@ -116,7 +116,7 @@ public class BattleTests
 	{
 		Start s = Seeded();
 		string o = s.Run(Buy("NightPotion", 2), Buy("DayPotion", 2), "tap UseDayPotion use", "tap UseNightPotion use", "tap UseNightPotion use",
-			"tap UseDayPotion use", "tap UseNightPotion use", "screen", "sleep 3.3", "wait 0.2", "screen", "tap UseNightPotion use");
+			"tap UseDayPotion use", "tap UseNightPotion use", "screen", "sleep 4.5", "wait 0.2", "screen", "tap UseNightPotion use");
 		// day refused at day, night refused at night, night refused while the day potion's group is busy, then freed
 		Assert.Equal(2, Regex.Matches(o, "Use_Potion item_name=Night").Count);
 		Assert.Single(Regex.Matches(o, "Use_Potion item_name=Day"));
