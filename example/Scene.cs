@@ -232,15 +232,10 @@ public static class Scene {
 		Item("Throne", ItemType.Others, 20, true, 3);
 		Item("RedDragon", ItemType.Others, 2000, false, 1).AddComponent<Dragon>();
 		Item("BlueDragon", ItemType.Others, 3, true, 1).AddComponent<Dragon>();
-		HuntCabinObject h = Item("HuntCabin", ItemType.Others, 1500, false, 1).AddComponent<HuntCabinObject>();
-		h.o = h.GetComponent<TileObject>();
-		h.i = h.j = 1;
-		h.lines = h.cols = 3;
-		h.huntSpeed = 30;
-		HuntCabinUI hu = C<HuntCabinUI>("HuntCabinUI", h.transform);
-		hu.bar = G("HuntCabinBar", hu.transform).gameObject;
-		hu.fullText = V("HuntCabinFull", hu.transform, "Full!", false);
-		hu.noMonstersText = V("HuntCabinEmpty", hu.transform, "No monsters here", false);
+		Cabin("HuntCabin", "Full!");
+		HuntCabinObject gold = Cabin("GoldCabin", "Gold ready!");
+		gold.convertToMoney = true;
+		gold.GetComponent<ItemValues>().stars = false;
 		Bait("LegendPotion", 800, 0, 60, 3);
 		Bait("NightPotion", 300, 1, 0, 5);
 		Bait("DayPotion", 300, 1, 3, 4);
@@ -254,6 +249,19 @@ public static class Scene {
 		Item("PowerBoost", ItemType.Others, 400, false, 0, false).AddComponent<PowerupValues>().type = 0;
 		Item("Key", ItemType.Others, 1, true, 0, false, false);
 		Item("Artifact", ItemType.Others, 2, true, 0, false, false);
+	}
+
+	static HuntCabinObject Cabin(string n, string full) {
+		HuntCabinObject h = Item(n, ItemType.Others, 1500, false, 1).AddComponent<HuntCabinObject>();
+		h.o = h.GetComponent<TileObject>();
+		h.i = h.j = 1;
+		h.lines = h.cols = 3;
+		h.huntSpeed = 30;
+		HuntCabinUI hu = C<HuntCabinUI>(n + "UI", h.transform);
+		hu.bar = G(n + "Bar", hu.transform).gameObject;
+		hu.fullText = V(n + "Full", hu.transform, full, false);
+		hu.noMonstersText = V(n + "Empty", hu.transform, "No monsters here", false);
+		return h;
 	}
 
 	static void Bait(string n, int value, int group, float duration, int type) {
@@ -447,10 +455,13 @@ public static class Scene {
 	static void Maps(Transform maps, Transform buttons) {
 		Map w = MapObj(maps, "World", 0, true);
 		TileMapLayer objs = (TileMapLayer)w.objects;
-		objs.tilePlace = new[] { new TilePlace { i = 2, j = 2, tile = ((GameObject)Resources.Load("Objects/Objects/HuntCabin")).GetComponent<TileObject>() } };
+		TileObject gold = ((GameObject)Resources.Load("Objects/Objects/GoldCabin")).GetComponent<TileObject>();
+		// The second gold cabin sits in the corner without monsters (bottom right).
+		objs.tilePlace = new[] { new TilePlace { i = 2, j = 2, tile = ((GameObject)Resources.Load("Objects/Objects/HuntCabin")).GetComponent<TileObject>() },
+			new TilePlace { i = 1, j = 6, tile = gold }, new TilePlace { i = 4, j = 7, tile = gold } };
 		w.gameObject.AddComponent<MonsterMap>().areas = new[] {
 			new MonsterMap.Area { i = 0, j = 0, lines = 3, cols = 8, monsters = new[] { "Slime", "Goblin" } },
-			new MonsterMap.Area { i = 3, j = 0, lines = 3, cols = 8, monsters = new[] { "Slime", "Wolf", "Troll" } } };
+			new MonsterMap.Area { i = 3, j = 0, lines = 3, cols = 6, monsters = new[] { "Slime", "Wolf", "Troll" } } };
 		SimpleMapLayer area = C<SimpleMapLayer>("WorldArea", w.transform);
 		area.fill = Tile("AreaTile", false);
 		AreaMap am = w.gameObject.AddComponent<AreaMap>();

@@ -155,6 +155,23 @@ public class MapTests
 		Assert.Contains("I\tM0.q=\t3", s.Saved());
 	}
 
+	[Fact]
+	public void CabinWithoutMonstersNeverFillsAndGoldCabinSellsItsCatch()
+	{
+		Start s = new Start();
+		string o = s.Run("tap Tutorial Yes", "tap MenuManager goMapMenu World", "wait 0.5", "screen");
+		Assert.Contains("GoldCabinEmpty: No monsters here", o);
+		Assert.DoesNotContain("Gold ready!", o);
+		Thread.Sleep(2500);
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap GoldCabin unload", "screen"));
+		Assert.Equal(1, Count(p[0], "GoldCabinFull: Gold ready!"));
+		Assert.Equal(1, Count(p[0], "GoldCabinEmpty: No monsters here"));
+		Assert.Contains("earn_virtual_currency virtual_currency_name=Coins value=600", p[1]);
+		Assert.DoesNotContain("Gold ready!", p[1]);
+		Assert.DoesNotContain("Unload_trap", p[1]);
+		Assert.Contains("I\tM0.q=\t0", s.Saved());
+	}
+
 	// Rules the jobs rest on.
 
 	[Fact]
