@@ -5,6 +5,7 @@ public class Heliport : SaveLoad
 {
 	TileObject dragon;
 	bool loaded;
+	bool loadedNormal; // whose data it was read from: the player's own or a viewed player's
 
 	string key()
 	{
@@ -14,8 +15,8 @@ public class Heliport : SaveLoad
 	// The dragon here (its GameObject is named as its item), or null.
 	public TileObject get()
 	{
-		// A hidden castle's heliport has not started yet: its saved dragon is read on demand.
-		if (!loaded)
+		// A hidden castle's heliport does not update: its saved dragon is read on demand.
+		if (!loaded || loadedNormal != SecurePrefs.instance.isNormalMode())
 			load();
 		return dragon;
 	}
@@ -58,5 +59,6 @@ public class Heliport : SaveLoad
 	{
 		put(SecurePrefs.instance.getString(key(), ""));
 		loaded = true;
+		loadedNormal = SecurePrefs.instance.isNormalMode();
 	}
 }
