@@ -13,12 +13,10 @@ public class BattleTests
 	// A start whose saves already hold these int keys (the tutorial done).
 	static Start Seeded(params object[] kv)
 	{
-		Start s = new Start();
-		string t = "I\tTutorial\t1\n";
-		for (int k = 0; k < kv.Length; k += 2)
-			t += "I\t" + kv[k] + "\t" + kv[k + 1] + "\n";
-		File.WriteAllText(s.prefsFile, t);
-		return s;
+		string[] lines = new string[kv.Length / 2];
+		for (int k = 0; k < lines.Length; k++)
+			lines[k] = "I\t" + kv[2 * k] + "\t" + kv[2 * k + 1];
+		return Start.Seeded(lines);
 	}
 
 	// Attacks with the primary skill n times, each followed by the monster's turn; then the end shows.

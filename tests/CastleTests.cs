@@ -2,20 +2,13 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // Castles and dragons, played from the start.
 public class CastleTests
 {
 	const string Mark = "----"; // a command the start does not know: it prints a line that parts the output
 	const string Dragon = "Castles/Cottage/CottageHeliport/RedDragon/RedDragon.label";
-
-	// A start whose saves already hold these lines (type, key, value).
-	static Start Seeded(params string[] lines)
-	{
-		Start s = new Start();
-		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\n" + string.Join("\n", lines) + "\n");
-		return s;
-	}
 
 	[Fact]
 	public void BuyingACastle()

@@ -1,24 +1,14 @@
 using System.IO;
 using System.Threading;
 using Xunit;
+using static Start;
 
 // Issue 7, the start: maps, dungeons, missions, containers and hunting cabins.
 public class MapTests
 {
 	const string Mark = "--";
 
-	static string[] Parts(string o) { return o.Split("unknown command " + Mark); }
-
-	static int Count(string o, string s) { return o.Split(s).Length - 1; }
-
 	static string Mission(string o) { return string.Join("\n", System.Array.FindAll(o.Split('\n'), l => l.Contains("MissionPanel"))); }
-
-	static Start Seeded(params string[] lines)
-	{
-		Start s = new Start();
-		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\n" + string.Join("\n", lines) + "\n");
-		return s;
-	}
 
 	[Fact]
 	public void DungeonDoorsOpenWithKeysAndStayOpen()

@@ -48,6 +48,25 @@ public class Start
 		return output.Result;
 	}
 
+	// A start whose saves already hold these lines (type, key, value), the tutorial done.
+	public static Start Seeded(params string[] lines)
+	{
+		Start s = new Start();
+		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\n" + string.Join("\n", lines) + "\n");
+		return s;
+	}
+
+	// The output parted by the line an unknown command MARK prints.
+	public static string[] Parts(string o, string mark = "--")
+	{
+		return o.Split("unknown command " + mark);
+	}
+
+	public static int Count(string o, string s)
+	{
+		return o.Split(s).Length - 1;
+	}
+
 	// What the start saved, as the PlayerPrefs stand-in's file holds it.
 	public string Saved()
 	{

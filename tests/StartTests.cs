@@ -2,14 +2,11 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // Issue 3, the start: saving, the money counters, messages and prompts.
 public class StartTests
 {
-	static string[] Parts(string o) { return o.Split("unknown command --"); }
-
-	static int Count(string o, string s) { return o.Split(s).Length - 1; }
-
 	// Runs with Globals' switches set from the settings the start reads.
 	static string RunWith(Start s, string[] settings, params string[] commands)
 	{

@@ -3,12 +3,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // Issue 8: trophies, the tutorial and the living world.
 public class WorldTests
 {
-	static string[] Parts(string o) { return o.Split("unknown command --"); }
-
 	// The start's scene in this process, tutorial done, on a fresh save.
 	internal static void Build(bool tutorialDone = true)
 	{
