@@ -32,18 +32,6 @@ public class ShopTests
 		return Regex.Matches(o, Regex.Escape(s)).Count;
 	}
 
-	// The start in this process, for what the console does not print (row order, images).
-	static void Launch(params string[] commands)
-	{
-		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"))).FullName;
-		Environment.SetEnvironmentVariable("PREFS_FILE", Path.Combine(dir, "p.txt"));
-		Environment.SetEnvironmentVariable("SAVE_CLOUD_DIR", Path.Combine(dir, "cloud"));
-		Engine.Reset();
-		Scene.Build();
-		foreach (string c in commands)
-			Program.Run(c, TextWriter.Null);
-	}
-
 	static Sprite ImageOf(string row)
 	{
 		return Engine.Find(row + ".image").GetComponent<Image>().sprite;
@@ -134,7 +122,7 @@ public class ShopTests
 	[Fact]
 	public void ListsKeepOrderAndShowOnlyWhatIsOwned()
 	{
-		Launch("tap Tutorial Yes", Shop, "wait 1");
+		Start.InProcess("tap Tutorial Yes", Shop, "wait 1");
 		Transform furniture = Engine.Find("ShopFurniture").transform;
 		string[] order = Enumerable.Range(0, furniture.childCount).Select(k => furniture.GetChild(k).name).ToArray();
 		Assert.Equal(new[] { "ShopSofa", "ShopStatue", "ShopBed", "ShopFountain", "ShopThrone" }, order);
@@ -152,7 +140,7 @@ public class ShopTests
 	[Fact]
 	public void ListImagesLoadInsideTheViewport()
 	{
-		Launch("tap Tutorial Yes", MoneyPage, "wait 1");
+		Start.InProcess("tap Tutorial Yes", MoneyPage, "wait 1");
 		Sprite coins = Resources.Load<Sprite>("Dynamic/MoneyCoins"), gems = Resources.Load<Sprite>("Dynamic/MoneyGems");
 		Assert.Same(coins, ImageOf("MoneyCoins"));
 		Assert.NotSame(gems, ImageOf("MoneyGems"));

@@ -67,6 +67,19 @@ public class Start
 		return o.Split(s).Length - 1;
 	}
 
+	// The start's scene in this test process, on a fresh save, for what the console does not print;
+	// then the commands.
+	public static void InProcess(params string[] commands)
+	{
+		Start saves = new Start();
+		Environment.SetEnvironmentVariable("PREFS_FILE", saves.prefsFile);
+		Environment.SetEnvironmentVariable("SAVE_CLOUD_DIR", saves.cloudDir);
+		UnityEngine.Engine.Reset();
+		Scene.Build();
+		foreach (string c in commands)
+			Program.Run(c, TextWriter.Null);
+	}
+
 	// What the start saved, as the PlayerPrefs stand-in's file holds it.
 	public string Saved()
 	{

@@ -11,13 +11,7 @@ public class WorldTests
 	// The start's scene in this process, tutorial done, on a fresh save.
 	internal static void Build(bool tutorialDone = true)
 	{
-		Engine.Reset();
-		Start saves = new Start();
-		Environment.SetEnvironmentVariable("PREFS_FILE", saves.prefsFile);
-		Environment.SetEnvironmentVariable("SAVE_CLOUD_DIR", saves.cloudDir);
-		Scene.Build();
-		if (tutorialDone)
-			Engine.Tap(Engine.Find("Tutorial"), "Yes", null);
+		InProcess(tutorialDone ? new[] { "tap Tutorial Yes" } : new string[0]);
 	}
 
 	static void Run(string line) { Program.Run(line, TextWriter.Null); }
