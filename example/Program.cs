@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,7 +20,7 @@ public static class Program {
 		string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0)
 			return true;
-		GameObject g = a.Length > 1 ? Engine.Find(a[1]) : null;
+		GameObject g = a.Length > 1 ? Find(a[1]) : null;
 		if (g == null && (a[0] is "tap" or "click" or "drag")) {
 			o.WriteLine("no object " + (a.Length > 1 ? a[1] : ""));
 			return true;
@@ -32,14 +34,41 @@ public static class Program {
 			case "drag": Engine.Drag(g, new Vector2(F(a, 2), F(a, 3))); break;
 			case "wait": Engine.Wait(F(a, 1)); break;
 			case "screen":
-				foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-					if (t.enabled && !string.IsNullOrEmpty(t.text) && Seen(t.transform))
-						o.WriteLine(Path(t.transform) + ": " + t.text.Replace("\n", " / "));
+				foreach (Transform t in Hierarchy())
+					if (Seen(t))
+						foreach (Component c in t.GetComponents<Component>())
+							if (Shown(c) is string s)
+								o.WriteLine(Path(t) + ": " + s);
 				break;
 			case "quit": return false;
 			default: o.WriteLine("unknown command " + a[0]); break;
 		}
 		return true;
+	}
+
+	// NAME#k: the k-th active object of that name, counted in screen's order.
+	static GameObject Find(string name) {
+		int h = name.LastIndexOf('#'), k;
+		if (h < 0 || !int.TryParse(name.Substring(h + 1), out k))
+			return Engine.Find(name);
+		return Hierarchy().Where(t => t.name == name.Substring(0, h)).Select(t => t.gameObject).ElementAtOrDefault(k - 1);
+	}
+
+	// The active objects in the scene's hierarchy order: roots as made, each before its children in their order.
+	static IEnumerable<Transform> Hierarchy() {
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree);
+	}
+
+	static IEnumerable<Transform> Tree(Transform t) {
+		return new[] { t }.Concat(t.Cast<Transform>().Where(k => k.gameObject.activeSelf).SelectMany(Tree));
+	}
+
+	// What a component shows: a text, or a picture's sprite in brackets.
+	static string Shown(Component c) {
+		if (c is Text t && t.enabled && !string.IsNullOrEmpty(t.text))
+			return t.text.Replace("\n", " / ");
+		Sprite s = c is Image i && i.enabled ? i.sprite : c is SpriteRenderer r && r.enabled ? r.sprite : null;
+		return s != null ? "[" + s.name + "]" : null;
 	}
 
 	static float F(string[] a, int i) {

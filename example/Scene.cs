@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 // The game's scene as the editor and its prefabs hold it, built in code with a little content; art is blank.
 public static class Scene {
-	static readonly string[] castleNames = { "Cottage", "Tower", "Palace" };
+	static readonly string[] castleNames = { "Cottage", "Tower", "Palace", "Fort", "Keep", "Citadel", "Fortress" };
 	static TileObject phoenix;
 	static readonly string[] shopPages = { "ShopFurniture", "ShopCastles", "ShopDragons", "ShopPotions", "ShopCabins", "ShopSpecial", "ShopMoney" };
 
@@ -29,13 +29,15 @@ public static class Scene {
 		C<ItemsAttrs>("ItemsAttrs", game);
 		Items();
 		CastleAttrs ca = C<CastleAttrs>("CastleAttrs", game);
-		ca.castlesAttrs = new[] { Castle(ca, 0, 0, false, 1, 20, 0), Castle(ca, 1, 8000, false, 2, 40, 2), Castle(ca, 2, 30, true, 2, 60, 0) };
+		ca.castlesAttrs = new[] { Castle(ca, 0, 0, false, 1, 20, 0), Castle(ca, 1, 8000, false, 2, 40, 2), Castle(ca, 2, 30, true, 2, 60, 0),
+			Castle(ca, 3, 20000, false, 2, 60, 3), Castle(ca, 4, 60, true, 2, 80, 3), Castle(ca, 5, 50000, false, 2, 100, 4), Castle(ca, 6, 100, true, 2, 120, 5) };
 		Monsters(C<MonsterAttrs>("MonsterAttrs", game));
 		Effects(C<EffectTypesAttrs>("EffectTypesAttrs", game));
 		globals._weapons = Weapons(C<Weapons>("Weapons", game));
 		globals._npcs = Npcs(C<NPCS>("NPCS", game));
 		DataProcess dp = C<DataProcess>("DataProcess", game);
-		dp.floorsPreNames = new[] { "Cottage0", "Tower0", "Tower1", "Palace0", "Palace1" };
+		dp.floorsPreNames = new[] { "Cottage0", "Tower0", "Tower1", "Palace0", "Palace1", "Fort0", "Fort1", "Keep0", "Keep1", "Citadel0", "Citadel1",
+			"Fortress0", "Fortress1" };
 		dp.mapsPreNames = new[] { "World" };
 		C<Analytics>("Analytics", game);
 		C<ImageRequestManager>("ImageRequestManager", game);
@@ -45,10 +47,10 @@ public static class Scene {
 		Color night = new Color(0.25f, 0.3f, 0.6f), dusk = new Color(1, 0.7f, 0.5f);
 		sun.colors.SetKeys(new[] { new GradientColorKey(night, 0.2f), new GradientColorKey(dusk, 0.25f), new GradientColorKey(Color.white, 0.3f),
 			new GradientColorKey(Color.white, 0.78f), new GradientColorKey(dusk, 0.82f), new GradientColorKey(night, 0.86f) }, new GradientAlphaKey[0]);
-		Ambient<SoundEvent>("Rooster", game).time = 6;
-		SoundRandom birds = Ambient<SoundRandom>("Birds", game);
+		Ambient<SoundEvent>("Rooster", game, 3, false).time = 6;
+		SoundRandom birds = Ambient<SoundRandom>("Birds", game, 2, false);
 		birds.t0 = 6; birds.t1 = 20; birds.minDelay = 5; birds.maxDelay = 15;
-		SoundTimeFade crickets = Ambient<SoundTimeFade>("Crickets", game);
+		SoundTimeFade crickets = Ambient<SoundTimeFade>("Crickets", game, 4, true);
 		crickets.gameObject.AddComponent<SoundFade>().speed = 0.5f;
 		crickets.t0 = 20; crickets.t1 = 6;
 		Manager manager = C<Manager>("Manager", game);
@@ -115,8 +117,16 @@ public static class Scene {
 	// ---- makers
 	static Sprite Spr(string n) { return new Sprite(n, 64, 64); }
 
-	static T Ambient<T>(string n, Transform p) where T : Component {
-		return C<AudioSource>(n, p).gameObject.AddComponent<T>();
+	static T Ambient<T>(string n, Transform p, float seconds, bool loop) where T : Component {
+		return Sound(n, p, seconds, loop).gameObject.AddComponent<T>();
+	}
+
+	// A sound and its clip (blank) of that many seconds.
+	static AudioSource Sound(string n, Transform p, float seconds, bool loop) {
+		AudioSource a = C<AudioSource>(n, p);
+		a.clip = new AudioClip(n, seconds);
+		a.loop = loop;
+		return a;
 	}
 
 	static bool On(string setting) { return Environment.GetEnvironmentVariable(setting) == "1"; }
@@ -154,7 +164,7 @@ public static class Scene {
 	}
 
 	static SoundFade Music(string n, Transform p) {
-		SoundFade f = C<AudioSource>(n, p).gameObject.AddComponent<SoundFade>();
+		SoundFade f = Sound(n, p, 60, true).gameObject.AddComponent<SoundFade>();
 		f.speed = 1;
 		return f;
 	}
@@ -260,6 +270,7 @@ public static class Scene {
 		HuntCabinUI hu = C<HuntCabinUI>(n + "UI", h.transform);
 		hu.bar = G(n + "Bar", hu.transform).gameObject;
 		hu.fullText = V(n + "Full", hu.transform, full, false);
+		hu.fullText.AddComponent<Button>().onClick.AddPersistent(h, "unload"); // shown only when full
 		hu.noMonstersText = V(n + "Empty", hu.transform, "No monsters here", false);
 		return h;
 	}
@@ -302,7 +313,9 @@ public static class Scene {
 			Monster(a, "Wolf", 3, 2, EffectType.Ice, MonsterSection.B),
 			Monster(a, "Troll", 4, 0, EffectType.Earth, MonsterSection.C),
 			Monster(a, "Phoenix", 5, 0, EffectType.Fire, MonsterSection.D),
-			Monster(a, "Minotaur", 4, 3, EffectType.Dark, MonsterSection.D) };
+			Monster(a, "Minotaur", 4, 3, EffectType.Dark, MonsterSection.D),
+			Monster(a, "Eel", 2, 2, EffectType.Water, MonsterSection.B),
+			Monster(a, "Stormbird", 3, 1, EffectType.Thunder, MonsterSection.C) };
 		MonsterValues[] m = a.monstersAttrs;
 		m[2].night = true;
 		m[2].day = false;
@@ -321,7 +334,7 @@ public static class Scene {
 		MonsterValues m = a.gameObject.AddComponent<MonsterValues>();
 		m.name = n;
 		m.showName = n.ToLower();
-		m.id = Array.IndexOf(new[] { "Slime", "Goblin", "Wolf", "Troll", "Phoenix", "Minotaur" }, n);
+		m.id = Array.IndexOf(new[] { "Slime", "Goblin", "Wolf", "Troll", "Phoenix", "Minotaur", "Eel", "Stormbird" }, n);
 		m.rarity = rarity;
 		m.rank = rank;
 		m.effect = e;
@@ -500,13 +513,15 @@ public static class Scene {
 		Hunt("GoblinCamp", w, 3, 4, "Goblin");
 		Hunt("WolfDen", w, 5, 5, "Wolf");
 		Hunt("TrollCave", w, 5, 7, "Troll");
+		Hunt("EelPond", w, 3, 1, "Eel");
+		Hunt("StormPeak", w, 1, 2, "Stormbird");
 
 		Map d1 = MapObj(maps, "Dungeon1", 1, false);
 		d1.prevDungeon = "World";
 		d1.nextDungeon = "Dungeon2";
 		d1.keys = 1;
 		d1.artifacts = 1;
-		d1.bossTrophy = 3;
+		d1.bossTrophy = 5;
 		d1.bossMonsterName = "Minotaur";
 		d1.bossSprite = Spr("Minotaur");
 		Door("Dungeon1Back", d1, 0, true);
@@ -524,7 +539,6 @@ public static class Scene {
 		Hunt("Dungeon2Trolls", d2, 3, 3, "Troll");
 
 		Map mp = MapObj(maps, "MultiplayerMap", 0, false);
-		mp.gameObject.AddComponent<MultiplayerMapEvents>();
 		Hunt("ArenaSlimes", mp, 2, 2, "Slime");
 		Hunt("ArenaWolves", mp, 3, 5, "Wolf");
 
@@ -685,6 +699,7 @@ public static class Scene {
 		MonsterCatchManager b = B<MonsterCatchManager>("MonsterCatchManager", ui);
 		Transform bs = G("BattleScreen", b.transform, false);
 		b.screen = bs.gameObject;
+		Engine.Find("MapMenu").GetComponent<MapScreen>().battle = b.screen;
 		b.monsterView = MView("BattleMonster", bs);
 		WeaponView wv = C<WeaponView>("BattleWeapon", bs);
 		wv.image = Im("BattleWeapon.image", wv.transform);
@@ -722,6 +737,7 @@ public static class Scene {
 		t.screen.AddComponent<RectTransform>();
 		t.text = Tx("TutorialText", t.screen.transform);
 		t.nextButton = V("TutorialNext", t.transform, "Next", false);
+		t.nextButton.AddComponent<Button>().onClick.AddPersistent(t, "nextStep");
 		t.background = G("TutorialBackground", t.transform, false).gameObject;
 		t.delay = 0.5f;
 		t.arrowDelay = 1;
@@ -757,12 +773,15 @@ public static class Scene {
 		tm.trophyScreen = G("TrophyScreen", tm.transform, false).gameObject;
 		tm.image = Im("TrophyImage", tm.trophyScreen.transform);
 		tm.text = Tx("TrophyText", tm.trophyScreen.transform);
-		// Five trophies: the code's conditions at 0, 1, 2 and 4; 3 (seven castles, out of reach with three) is the Minotaur's.
-		tm.trophys = Array.ConvertAll(new[] { "trophy_rich", "trophy_all_monsters", "trophy_collector", "trophy_minotaur", "trophy_all" },
+		// The code's conditions at 0 to 4 (3: seven castles, 4: every other trophy); 5 is the Minotaur's.
+		tm.trophys = Array.ConvertAll(new[] { "trophy_rich", "trophy_all_monsters", "trophy_collector", "trophy_castles", "trophy_all", "trophy_minotaur" },
 			k => new TrophyAttrs { text = k, sprite = Spr(k), boss = k == "trophy_minotaur" });
 		Transform shelf = G("TrophyShelf", Engine.Find("MainMenu").transform);
-		for (int k = 0; k < tm.trophys.Length; k++)
-			C<SpriteRenderer>("Trophy" + k, shelf).gameObject.AddComponent<Trophy>().i = k;
+		for (int k = 0; k < tm.trophys.Length; k++) {
+			SpriteRenderer r = C<SpriteRenderer>("Trophy" + k, shelf);
+			r.sprite = tm.trophys[k].sprite;
+			r.gameObject.AddComponent<Trophy>().i = k;
+		}
 		MonsterFoundManager mf = C<MonsterFoundManager>("MonsterFoundManager", ui);
 		mf.screen = G("MonsterFound", mf.transform, false).gameObject;
 		V("MonsterFoundTitle", mf.screen.transform, "New monster!");
@@ -838,7 +857,18 @@ public static class Scene {
 		C<GooglePlayGames.Opponent>("Opponent", null);
 		mb.start.AddComponent<Button>().onClick.AddPersistent(mb, "ready");
 		mb.waitRoomScreen.gameObject.AddComponent<Button>().onClick.AddPersistent(mb, "cancel");
-		V("GiveUp", Engine.Find("MultiplayerMap").transform, "Give up").AddComponent<Button>().onClick.AddPersistent(mb, "giveUp");
+		Transform arena = Engine.Find("MultiplayerMap").transform;
+		V("GiveUp", arena, "Give up").AddComponent<Button>().onClick.AddPersistent(mb, "giveUp");
+		// Opening the arena during a battle shows the start button, the map taking no taps until the game starts;
+		// leaving it hides the battle's panels.
+		PageEvents ae = arena.gameObject.AddComponent<PageEvents>();
+		ae.opened.AddListener(() => {
+			if (mb.active) {
+				mb.startMap();
+				MapScreen.hideButtons();
+			}
+		});
+		ae.closed.AddListener(mb.endMap);
 		MultiplayerSocial ms = B<MultiplayerSocial>("MultiplayerSocial", ui);
 		ms.listView = G("PlayerList", social).gameObject;
 		ms.itemBase = B<DataCloudItem>("PlayerRow", null);

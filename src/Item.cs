@@ -48,7 +48,7 @@ public class Item : BaseItem {
             return;
         }
         if (!i.canAdd(1)) {
-            if (i.rankLimit?.Length > 0) {
+            if (i.rankLimit != null && i.rankLimit.Length > 0) {
                 MsgManager.show(TextLang.get("item_limit_reached"), true);
             } else {
                 Sounds.PlayBuySellFailed();

@@ -1,15 +1,17 @@
 using UnityEngine;
 
-// The map screen: its button panel is hidden while a battle or a dialog covers the map.
+// The map screen: its button panel is hidden while a battle or a dialog covers the map, and shown
+// again when the screen opens.
 public class MapScreen : MonoBehaviour {
 	public GameObject buttons;
+	public GameObject battle; // the battle's screen: while it shows, the buttons stay hidden
 
 	static MapScreen s;
 	public static bool buttonsHidden;
 
-	void Awake() {
+	void OnEnable() {
 		s = this;
-		buttonsHidden = false;
+		showButtons();
 	}
 
 	public static void hideButtons() {
@@ -19,6 +21,8 @@ public class MapScreen : MonoBehaviour {
 	}
 
 	public static void showButtons() {
+		if (s != null && s.battle.activeInHierarchy)
+			return;
 		buttonsHidden = false;
 		if (s != null)
 			s.buttons.SetActive(true);

@@ -63,8 +63,7 @@ public class MissionAttrs : MissionGenericAttrs
 		r.quantity = Mathf.Max(1, Mathf.RoundToInt(valueAmount / Mathf.Max(1, monster.startValue)));
 		m.requires = new MissionRequireAttr[] { r };
 		m.reward = new MissionRewardAttr();
-		m.reward.coin = rnd.NextDouble() < 0.2;
-		m.reward.value = rewardValue(m.reward.coin, m.worth() * valueFactor);
+		m.reward.value = rewardValue(false, m.worth() * valueFactor);
 		return m;
 	}
 }

@@ -45,12 +45,12 @@ public class MultiplayerSocial : MonoBehaviour
 		MenuManager.instance.goMainMenu();
 	}
 
-	// Back to the player's own data
+	// Back to the player's own data; what is hidden on the way saves into the viewed data
 	public void stopView()
 	{
-		SecurePrefs.instance.stopView();
 		viewView.SetActive(false);
 		MenuManager.instance.goMainMenu();
+		SecurePrefs.instance.stopView();
 	}
 
 	public void showList()
@@ -77,6 +77,7 @@ public class MultiplayerSocial : MonoBehaviour
 		foreach (PlayerInfo info in cache.data)
 		{
 			GameObject g = Instantiate(itemBase.gameObject);
+			g.name = info.uid; // a row a player
 			g.transform.SetParent(listView.transform, false);
 			g.GetComponent<DataCloudItem>().build(info);
 		}

@@ -10,11 +10,4 @@ public class TileObjectUI : MonoBehaviour
 		if (o == null)
 			o = GetComponentInParent<TileObject>(true);
 	}
-
-	// Follows o when it is not a child of it.
-	void Update()
-	{
-		if (o != null && !transform.IsChildOf(o.transform))
-			transform.position = o.transform.position;
-	}
 }

@@ -4,20 +4,12 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // Battles, monsters, potions and rank, played from the start.
 public class BattleTests
 {
 	const string Map = "tap MenuManager goMapMenu World";
-
-	// A start whose saves already hold these int keys (the tutorial done).
-	static Start Seeded(params object[] kv)
-	{
-		string[] lines = new string[kv.Length / 2];
-		for (int k = 0; k < lines.Length; k++)
-			lines[k] = "I\t" + kv[2 * k] + "\t" + kv[2 * k + 1];
-		return Start.Seeded(lines);
-	}
 
 	// Attacks with the primary skill n times, each followed by the monster's turn; then the end shows.
 	static string Attacks(int n)
@@ -75,7 +67,7 @@ public class BattleTests
 	[Fact]
 	public void SellingPaysQuantityTimesValueAndTheBestiaryHidesUnknowns()
 	{
-		Start s = Seeded("M0.q=", 3, "M0.k=", 1, "M5.k=", 1);
+		Start s = Seeded("I\tM0.q=\t3", "I\tM0.k=\t1", "I\tM5.k=\t1");
 		string o = s.Run("tap MenuManager goDirect 3,2,0", "screen", "tap MonsterSlime remove", "screen");
 		Assert.Contains("MonsterSlime.sellPrice: 300", o);
 		Assert.Contains("MonsterGoblin.view.name: ???", o);
@@ -98,7 +90,7 @@ public class BattleTests
 	[Fact]
 	public void RankUpShowsTheMessageRaisesHpAndClassViewShowsWhatIsLeft()
 	{
-		Start s = Seeded("rank", 1, "stars-int", 68);
+		Start s = Seeded("I\trank\t1", "I\tstars-int\t68");
 		string o = s.Run(Map, Fight("SlimeNest", 6), "tap ClassViewManager show", "screen", "tap MsgManager hide", "click SlimeNest", "wait 1.2", "screen");
 		Assert.Contains("MsgText: Rank up!", o);
 		Assert.Contains("Rank: 2", o);
@@ -144,23 +136,23 @@ public class BattleTests
 		Assert.DoesNotContain("BattleEnemy.hp", o.Substring(o.LastIndexOf("MsgGoText")));
 	}
 
+	// Water heals the eel on its turn; thunder goes on hurting after the storm bird's hit.
 	[Fact]
-	public void ABossWinIsSentToTheBossThatStartedIt()
+	public void WaterAndThunderMonstersUseTheirEffects()
 	{
-		Start s = Seeded();
-		string o = s.Run("tap MenuManager goMapMenu Dungeon1", "click Dungeon1Boss", "tap GenericNPC complete", "tap GenericNPC hide",
-			"tap MenuManager goDirect 2,5,0", "tap ShopArtifact add", "tap MenuManager goMapMenu Dungeon1", "click Dungeon1Boss", "tap GenericNPC complete",
-			"wait 1.2", Attacks(14), "screen");
-		Assert.Contains("refused", o);
-		Assert.Contains("TrophyText: Minotaur slayer", o);
-		Assert.Contains("I\tMinotaurDefeat=\t1", s.Saved());
-		Assert.Contains("I\tM5.q=\t1", s.Saved());
+		string[] p = Parts(Seeded().Run(Map, "click EelPond", "wait 1.2", "tap MonsterCatchManager attack true", "wait 0.6", "screen", "--", "wait 3.4", "screen"));
+		Assert.Contains("BattleEnemy.hp: 11/16", p[0]);
+		Assert.Contains("BattleEnemy.hp: 12/16", p[1]);
+		Assert.Contains("BattlePlayer.hp: 31/31", p[1]);
+		string o = Seeded().Run(Map, "click StormPeak", "wait 1.2", "tap MonsterCatchManager attack true", "wait 4", "screen");
+		Assert.Contains("BattleLog.text: Storm bird -2", o);
+		Assert.Contains("BattlePlayer.hp: 28/31", o);
 	}
 
 	[Fact]
 	public void TheTopRankCapsTheStars()
 	{
-		Start s = Seeded("rank", 8, "stars-int", 319);
+		Start s = Seeded("I\trank\t8", "I\tstars-int\t319");
 		string o = s.Run(Map, Fight("SlimeNest", 6), Fight("SlimeNest", 6), "tap ClassViewManager show", "screen");
 		Assert.Contains("Rank: 9", o);
 		Assert.Contains("StarsText: 370/370", o);
@@ -173,10 +165,10 @@ public class BattleTests
 	public void MonsterMenuHintsWaitForTheRank()
 	{
 		string open = string.Concat(Enumerable.Repeat("tap MenuManager goDirect 3,2,0\ntap MenuManager goMainMenu\n", 40));
-		Start low = Seeded("rank", 2);
+		Start low = Seeded("I\trank\t2");
 		low.Run(open);
 		Assert.DoesNotContain("MenuHint", low.Saved());
-		Start high = Seeded("rank", 4);
+		Start high = Seeded("I\trank\t4");
 		high.Run(open);
 		Assert.Contains("I\tMonstersMenuHint\t1", high.Saved());
 		Assert.Contains("I\tMonstersMenuHint2\t1", high.Saved());

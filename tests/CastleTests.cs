@@ -38,7 +38,7 @@ public class CastleTests
 		string o = s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,1,0", "tap ShopCottage buy", "tap MenuManager goDirect 2,0,0",
 			"tap ShopSofa add", "tap ShopSofa add", "tap ShopSofa add", "tap ShopSofa add", "tap ShopSofa add", "tap ShopSofa add", "tap ShopSofa add",
 			"tap MenuManager goDirect 2,1,0", "tap ShopTower buy", "tap MenuManager goDirect 3,0,0", "screen", Mark, "tap SelectCottage select", "screen");
-		string[] p = o.Split("unknown command " + Mark);
+		string[] p = Parts(o, Mark);
 		Assert.Contains("SelectTower.selected: Selected", p[0]);
 		Assert.DoesNotContain("SelectCottage.selected", p[0]);
 		Assert.DoesNotContain("SelectPalace", p[0]);
@@ -56,14 +56,14 @@ public class CastleTests
 		string o = s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,6,0", "tap FreeGems press", "wait 1", "tap MenuManager goDirect 2,2,0",
 			"tap ShopRedDragon add", "tap ShopBlueDragon add", "tap MenuManager goDirect 3,3,0", "tap SelectRedDragon select", "screen", Mark,
 			"tap SelectBlueDragon select", "screen");
-		string[] p = o.Split("unknown command " + Mark);
+		string[] p = Parts(o, Mark);
 		Assert.Contains("SelectRedDragon.placed: In the castle", p[0]);
 		Assert.DoesNotContain("SelectRedDragon.count", p[0]);
 		Assert.Contains("SelectBlueDragon.place: Place", p[0]);
 		Assert.Contains("SelectRedDragon.count: 1", p[1]);
 		Assert.Contains("SelectBlueDragon.placed: In the castle", p[1]);
 		o = s.Run("screen", Mark, "tap MenuManager goDirect 3,3,0", "screen");
-		p = o.Split("unknown command " + Mark);
+		p = Parts(o, Mark);
 		Assert.Contains("CottageHeliport/BlueDragon/BlueDragon.label", p[0]);
 		Assert.Contains("SelectBlueDragon.placed: In the castle", p[1]);
 		Assert.Contains("SelectRedDragon.place: Place", p[1]);
@@ -73,10 +73,10 @@ public class CastleTests
 	public void MainAndEditScreensShowTheCastleAndPanTheCamera()
 	{
 		Start s = Seeded("I\titemsRedDragon.c=\t1");
-		string[] p = s.Run("tap MenuManager goDirect 3,3,0", "tap SelectRedDragon select", "tap MenuManager goMainMenu", "screen", Mark,
+		string[] p = Parts(s.Run("tap MenuManager goDirect 3,3,0", "tap SelectRedDragon select", "tap MenuManager goMainMenu", "screen", Mark,
 			"drag MainMenu 500 0", "screen", Mark, "tap MenuManager goMapMenu World", "screen", Mark, "tap MenuManager goMainMenu", "screen", Mark,
 			"tap MenuManager goDirect 4", "screen", Mark, "drag EditMenu 0 -400", "screen", Mark, "tap MenuManager goMainMenu", "screen", Mark,
-			"tap MenuManager goDirect 4", "screen").Split("unknown command " + Mark);
+			"tap MenuManager goDirect 4", "screen"), Mark);
 		bool[] shown = { true, false, false, true, true, false, false, true };
 		for (int k = 0; k < shown.Length; k++)
 			Assert.True(shown[k] == p[k].Contains(Dragon), "part " + k);
@@ -88,11 +88,12 @@ public class CastleTests
 	[Fact]
 	public void MonsterCapacityFollowsTheCurrentCastle()
 	{
-		Start s = Seeded("I\tM0.q=\t20", "I\tcastle0.a=\t1", "I\tcastle1.a=\t1");
+		// The cabin has hunted since 2020: it is full.
+		Start s = Seeded("I\tM0.q=\t20", "I\tcastle0.a=\t1", "I\tcastle1.a=\t1", "S\tWorldhuntCabin2,2.t=\t637134336000000000");
 		string o = s.Run("tap MenuManager goMapMenu World", "wait 1", "tap HuntCabin(Clone) unload", "screen", Mark,
 			"tap MenuManager goDirect 3,0,0", "tap SelectTower select", "tap MenuManager goMapMenu World", "wait 1", "tap HuntCabin(Clone) unload",
 			"tap MenuManager goDirect 3,2,0", "screen");
-		string[] p = o.Split("unknown command " + Mark);
+		string[] p = Parts(o, Mark);
 		Assert.Contains("MsgText: Your castle can't hold more monsters", p[0]);
 		Assert.DoesNotContain("Unload_trap", p[0]);
 		Assert.Contains("MonsterSlime.count: 23", p[1]);
@@ -117,9 +118,9 @@ public class CastleTests
 		s.player = "p2";
 		s.Run("tap Tutorial Yes");
 		s.player = "player1";
-		string[] p = s.Run("tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "tap PlayerRow(Clone) view", "tap CastleViewManager show Palace",
+		string[] p = Parts(s.Run("tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "tap p2 view", "tap CastleViewManager show Palace",
 			"tap CastleViewManager buyWithCoins", "screen", Mark, "tap MultiplayerSocial stopView", "tap CastleViewManager show Palace", "screen", Mark,
-			"tap CastleViewManager buyWithCoins", "tap MenuManager goDirect 2,1,0", "screen").Split("unknown command " + Mark);
+			"tap CastleViewManager buyWithCoins", "tap MenuManager goDirect 2,1,0", "screen"), Mark);
 		Assert.Contains("refused", p[0]);
 		Assert.Contains("CastleView.name: Palace", p[0]);
 		Assert.DoesNotContain("CastleView.or", p[0]);

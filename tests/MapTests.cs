@@ -35,32 +35,19 @@ public class MapTests
 	public void BeatingTheBossOpensTheNextDoor()
 	{
 		Start s = new Start();
-		string[] cmds = new string[50];
-		cmds[0] = "tap Tutorial Yes";
-		cmds[1] = "tap MenuManager goDirect 2,5";
-		cmds[2] = "tap ShopArtifact add";
-		cmds[3] = "tap MenuManager goDirect 2,3";
-		cmds[4] = "tap ShopPowerBoost add";
-		cmds[5] = "tap MenuManager goMapMenu Dungeon1";
-		cmds[6] = "click Dungeon1Boss";
-		cmds[7] = "tap GenericNPC complete";
-		cmds[8] = "wait 1";
-		cmds[9] = "tap UsePowerBoost use";
-		for (int k = 10; k < 44; k += 2) {
-			cmds[k] = "tap MonsterCatchManager attack true";
-			cmds[k + 1] = "wait 1.5";
-		}
-		cmds[44] = "wait 3";
-		cmds[45] = "screen";
-		cmds[46] = Mark;
-		cmds[47] = "click Dungeon1Next";
-		cmds[48] = "screen";
-		cmds[49] = "quit";
-		string[] p = Parts(s.Run(cmds));
-		Assert.Contains("TrophyText: Minotaur slayer", p[0]);
-		Assert.DoesNotContain("Dungeon1Boss", p[0]);
-		Assert.Contains("Maps/Dungeon2/", p[1]);
+		string fight = string.Concat(System.Linq.Enumerable.Repeat("tap MonsterCatchManager attack true\nwait 1.5\n", 17));
+		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,5", "tap ShopArtifact add", "tap MenuManager goDirect 2,3", "tap ShopPowerBoost add",
+			"tap MenuManager goMapMenu Dungeon1", "click Dungeon1Boss", "tap GenericNPC complete", "wait 1", "click Dungeon1Back", "screen", Mark,
+			"tap UsePowerBoost use", fight, "wait 3", "screen", Mark, "click Dungeon1Next", "screen", "quit"));
+		// During the battle the map's buttons stay hidden and the world takes no taps.
+		Assert.Contains("BattleScreen/", p[0]);
+		Assert.DoesNotContain("MapButtons/", p[0]);
+		Assert.Contains("Maps/Dungeon1/", p[0]);
+		Assert.Contains("TrophyText: Minotaur slayer", p[1]);
+		Assert.DoesNotContain("Dungeon1Boss", p[1]);
+		Assert.Contains("Maps/Dungeon2/", p[2]);
 		Assert.Contains("I\titemsArtifact.c=\t0", s.Saved());
+		Assert.Contains("I\tM5.q=\t1", s.Saved());
 		string o = s.Run("tap MenuManager goMapMenu Dungeon1", "screen", Mark, "click Dungeon1Next", "screen");
 		Assert.DoesNotContain("Dungeon1Boss", o);
 		Assert.Contains("Maps/Dungeon2/", Parts(o)[1]);
@@ -130,9 +117,11 @@ public class MapTests
 	public void HuntCabinFillsOverTimeAcrossLaunches()
 	{
 		Start s = new Start();
-		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,4", "screen", Mark, "tap MenuManager goMapMenu World", "screen", Mark,
-			"click HuntCabin(Clone)", "wait 0.5", "screen", Mark, "click OldTree", "wait 0.5", "screen"));
+		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,4", "screen", Mark, "tap MenuManager goMapMenu World", "tap HuntCabin(Clone) unload",
+			"screen", Mark, "click HuntCabin(Clone)", "wait 0.5", "screen", Mark, "click OldTree", "wait 0.5", "screen"));
 		Assert.Contains("ShopHuntCabin.rate: 5400/hour", p[0]);
+		Assert.Contains("refused", p[1]); // unload waits until the cabin is full
+		Assert.DoesNotContain("Unload_trap", p[1]);
 		Assert.Contains("HuntCabin(Clone)/HuntCabin.label", p[1]);
 		Assert.DoesNotContain("Full!", p[1]);
 		Assert.Equal(9, Count(p[2], "AreaTile.label"));
@@ -153,9 +142,12 @@ public class MapTests
 		Assert.Contains("GoldCabinEmpty: No monsters here", o);
 		Assert.DoesNotContain("Gold ready!", o);
 		Thread.Sleep(2500);
-		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap GoldCabin unload", "screen"));
+		// The two share a name: GoldCabin#k is the k-th on the screen.
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap GoldCabin#2 unload", "tap GoldCabin#1 unload", "screen"));
 		Assert.Equal(1, Count(p[0], "GoldCabinFull: Gold ready!"));
 		Assert.Equal(1, Count(p[0], "GoldCabinEmpty: No monsters here"));
+		Assert.Contains("GoldCabin/GoldCabinUI/GoldCabinEmpty", p[0].Substring(p[0].IndexOf("GoldCabinFull")));
+		Assert.StartsWith("refused", p[1].Trim());
 		Assert.Contains("earn_virtual_currency virtual_currency_name=Coins value=600", p[1]);
 		Assert.DoesNotContain("Gold ready!", p[1]);
 		Assert.DoesNotContain("Unload_trap", p[1]);

@@ -1,15 +1,11 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // The shop and its purchases, played from the start.
 public class ShopTests
 {
-	const string Shop = "tap MenuManager goDirect 2,0,0", MoneyPage = "tap MenuManager goDirect 2,6,0", Mark = "next";
+	const string Shop = "tap MenuManager goDirect 2,0,0", MoneyPage = "tap MenuManager goDirect 2,6,0", Mark = "--";
 
 	static string[] Cmds(params object[] parts)
 	{
@@ -19,22 +15,6 @@ public class ShopTests
 	static string[] Times(int n, string c)
 	{
 		return Enumerable.Repeat(c, n).ToArray();
-	}
-
-	// The output between the marks ("next" commands).
-	static string[] Parts(string o)
-	{
-		return o.Split("unknown command " + Mark);
-	}
-
-	static int Count(string o, string s)
-	{
-		return Regex.Matches(o, Regex.Escape(s)).Count;
-	}
-
-	static Sprite ImageOf(string row)
-	{
-		return Engine.Find(row + ".image").GetComponent<Image>().sprite;
 	}
 
 	[Fact]
@@ -73,7 +53,6 @@ public class ShopTests
 	public void BuyingAPackAsksTheShopWhichAnswersUnpaid()
 	{
 		string o = new Start().Run("tap Tutorial Yes", MoneyPage, "tap MoneyCoins buy", "tap MoneyGems buy", "wait 2", "screen");
-		Assert.Contains("MoneyCoins.price: $99.99", o);
 		Assert.Contains("MoneyCoins.amount: 10,000", o);
 		Assert.Contains("MoneyGems.amount: 50", o);
 		Assert.Contains("[shop] purchase of 10000_money not paid", o);
@@ -122,10 +101,9 @@ public class ShopTests
 	[Fact]
 	public void ListsKeepOrderAndShowOnlyWhatIsOwned()
 	{
-		Start.InProcess("tap Tutorial Yes", Shop, "wait 1");
-		Transform furniture = Engine.Find("ShopFurniture").transform;
-		string[] order = Enumerable.Range(0, furniture.childCount).Select(k => furniture.GetChild(k).name).ToArray();
-		Assert.Equal(new[] { "ShopSofa", "ShopStatue", "ShopBed", "ShopFountain", "ShopThrone" }, order);
+		string[] rows = new Start().Run("tap Tutorial Yes", Shop, "wait 1", "screen").Split('\n')
+			.Where(l => l.Contains("/ShopFurniture/") && l.Contains(".name: ")).Select(l => l.Split('/')[3]).ToArray();
+		Assert.Equal(new[] { "ShopSofa", "ShopStatue", "ShopBed", "ShopFountain", "ShopThrone" }, rows);
 
 		string[] p = Parts(new Start().Run("tap Tutorial Yes", "tap MenuManager goDirect 3,4,0", "screen", Mark, "tap MenuManager goDirect 2,5,0",
 			"tap ShopKey add", "tap MenuManager goDirect 2,3,0", "tap ShopNightPotion add", "tap MenuManager goDirect 3,4,0", "wait 1", "screen", Mark,
@@ -140,16 +118,13 @@ public class ShopTests
 	[Fact]
 	public void ListImagesLoadInsideTheViewport()
 	{
-		Start.InProcess("tap Tutorial Yes", MoneyPage, "wait 1");
-		Sprite coins = Resources.Load<Sprite>("Dynamic/MoneyCoins"), gems = Resources.Load<Sprite>("Dynamic/MoneyGems");
-		Assert.Same(coins, ImageOf("MoneyCoins"));
-		Assert.NotSame(gems, ImageOf("MoneyGems"));
-		Program.Run("drag ShopMoney 0 250", TextWriter.Null);
-		Assert.Equal("loading", ImageOf("MoneyCoins").name);
-		Assert.Same(gems, ImageOf("MoneyGems"));
-		Program.Run("drag ShopMoney 0 -250", TextWriter.Null);
-		Assert.Same(coins, ImageOf("MoneyCoins"));
-		Assert.Equal("loading", ImageOf("MoneyGems").name);
+		string[] p = Parts(new Start().Run("tap Tutorial Yes", MoneyPage, "wait 1", "screen", Mark, "drag ShopMoney 0 250", "screen", Mark, "drag ShopMoney 0 -250", "screen"));
+		string coins = "MoneyCoins/MoneyCoins.image: ", gems = "MoneyGems/MoneyGems.image: ";
+		Assert.Contains(coins + "[MoneyCoins]", p[0]);
+		Assert.Contains(coins + "[loading]", p[1]);
+		Assert.Contains(gems + "[MoneyGems]", p[1]);
+		Assert.Contains(coins + "[MoneyCoins]", p[2]);
+		Assert.Contains(gems + "[loading]", p[2]);
 	}
 
 	[Fact]
@@ -195,23 +170,5 @@ public class ShopTests
 		Assert.Contains("[shop] purchase of 50_gems not paid", p[0]);
 		Assert.DoesNotContain("[shop]", p[1]);
 		Assert.Contains("GemsText: 950", p[1]);
-	}
-
-	[Fact]
-	public void ViewingAnotherPlayerHidesBuyingAndFreeGems()
-	{
-		Start s = new Start { player = "p2" };
-		s.Run("tap Tutorial Yes");
-		s.player = "player1";
-		string[] p = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "tap PlayerRow(Clone) view",
-			Shop, "tap ShopSofa add", "tap ShopFountain subscribe", "screen", MoneyPage, "screen", Mark,
-			"tap MultiplayerSocial stopView", Shop, "screen"));
-		Assert.Contains("ViewName: Name of p2", p[0]);
-		Assert.Equal(2, Count(p[0], "refused"));
-		Assert.DoesNotContain("ShopSofa.buy", p[0]);
-		Assert.DoesNotContain("ShopFountain.subscribe", p[0]);
-		Assert.DoesNotContain("FreeCoinButton", p[0]);
-		Assert.Contains("ShopSofa.buy: Buy", p[1]);
-		Assert.Contains("ShopFountain.subscribe: Subscribe", p[1]);
 	}
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Xunit;
+using static Start;
 
 // The two-player battle, viewing another player and analytics, played from the start.
 public class SocialTests
@@ -16,11 +17,6 @@ public class SocialTests
 	static readonly string[] Attacks = Enumerable.Repeat(new[] { "tap MonsterCatchManager attack false", "wait 2" }, 8).SelectMany(x => x).ToArray();
 
 	static string[] Then(string[] a, params string[] b) { return a.Concat(b).ToArray(); }
-
-	static void Prefs(Start s, string lines)
-	{
-		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\n" + lines);
-	}
 
 	[Fact]
 	public void WonBattleSendsTheScoreAndPaysBothScores()
@@ -46,20 +42,23 @@ public class SocialTests
 	{
 		Start s = new Start();
 		s.Run(Then(new[] { "tap Tutorial Yes", "tap MenuManager goDirect 2,0", "tap ShopSofa add", "tap MenuManager goMapMenu World", "click SlimeNest", "wait 1" }, Attacks));
+		string[] timers = s.Saved().Split('\n').Where(l => l.Contains("huntCabin")).Select(l => l.Split('\t')[2]).ToArray();
 		s.player = "p2";
 		// "#" is no command: the start says so, which marks where each part begins.
-		string[] p = s.Run(Then(new[] { "tap Tutorial Yes", "tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "screen", "#",
-			"tap PlayerRow(Clone) view", "wait 1", "tap MenuManager goDirect 3,2", "screen", "tap MenuManager goDirect 2,0", "screen", "tap ShopSofa add",
-			"tap MenuManager goMapMenu World", "click SlimeNest", "wait 1" }, Then(Attacks, "#",
-			"tap MultiplayerSocial stopView", "wait 1", "tap MenuManager goDirect 2,0", "screen"))).Split("unknown command #");
-		Assert.Contains("PlayerRow.name: Name of player1", p[0]);
+		string[] p = Parts(s.Run(Then(new[] { "tap Tutorial Yes", "tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "screen", "#",
+			"tap player1 view", "wait 1", "tap MenuManager goDirect 3,2", "screen", "tap MenuManager goDirect 2,0", "screen", "tap ShopSofa add",
+			"tap ShopFountain subscribe", "tap MenuManager goDirect 2,6", "screen", "tap MenuManager goMapMenu World", "click SlimeNest", "wait 1" }, Then(Attacks, "#",
+			"tap MultiplayerSocial stopView", "wait 1", "tap MenuManager goDirect 2,0", "screen"))), "#");
+		Assert.Contains("PlayerList/player1/PlayerRow.name: Name of player1", p[0]);
 		Assert.Contains("ViewName: Name of player1", p[1]);
 		Assert.Contains(Money + "11,500", p[1]);
 		Assert.Contains("ShopSofa.owned: 1", p[1]);
 		Assert.DoesNotContain("ShopSofa.buy", p[1]);
+		Assert.DoesNotContain("ShopFountain.subscribe", p[1]);
+		Assert.DoesNotContain("FreeCoinButton", p[1]);
+		Assert.Equal(2, Count(p[1], "refused"));
 		Assert.Contains("MonsterSlime.count: 1", p[1]);
 		Assert.DoesNotContain("New monster!", p[1] + p[2]);
-		Assert.Contains("refused", p[1]);
 		Assert.Contains("[social] event EVENT_ID_XP_EARNED", p[1]); // the slime was beaten
 		Assert.DoesNotContain("[firebase]", p[1]);
 		Assert.DoesNotContain("[unity-analytics]", p[1]);
@@ -68,14 +67,19 @@ public class SocialTests
 		Assert.DoesNotContain("ShopSofa.owned", p[2]);
 		Assert.DoesNotContain("ViewName", p[2]);
 		Assert.Contains("I\tmoney\t12000", s.Saved());
+		// Their map's cabins, hidden after the view, saved nothing of theirs as ours.
+		Assert.NotEmpty(timers);
+		foreach (string t in timers) {
+			Assert.DoesNotContain(t, s.Saved());
+			Assert.DoesNotContain(t, File.ReadAllText(Path.Combine(s.cloudDir, "p2.txt")));
+		}
 		Assert.Equal("", s.error);
 	}
 
 	[Fact]
 	public void EveryEventReachesBothBackendsWithItsParameters()
 	{
-		Start s = new Start();
-		Prefs(s, "I\tgems_reached\t1499\nI\tmoney_reached\t9999999\n"); // just under both limits
+		Start s = Seeded("I\tgems_reached\t1499", "I\tmoney_reached\t9999999"); // just under both limits
 		string o = s.Run("tap MenuManager goDirect 2,0", "tap ShopSofa add");
 		Assert.Contains("[firebase] Buy_Coins_Item item_name=Sofa item_category=LivingRoom quantity=1", o);
 		Assert.Contains("[unity-analytics] Buy_Coins_Item name=Sofa category=LivingRoom value=0", o);
@@ -86,17 +90,28 @@ public class SocialTests
 
 	// The licence event goes out at start; after it, and past either reached limit, nothing is logged.
 	[Theory]
-	[InlineData("I\tLicenseCheckFailed\t1\n", true)]
-	[InlineData("I\tgems_reached\t1500\n", false)]
-	[InlineData("I\tmoney_reached\t10000000\n", false)]
+	[InlineData("I\tLicenseCheckFailed\t1", true)]
+	[InlineData("I\tgems_reached\t1500", false)]
+	[InlineData("I\tmoney_reached\t10000000", false)]
 	public void LoggingStopsAtTheLimitsAndAfterAFailedLicence(string prefs, bool licence)
 	{
-		Start s = new Start();
-		Prefs(s, prefs);
+		Start s = Seeded(prefs);
 		string o = s.Run("tap MenuManager goDirect 2,0", "tap ShopSofa add");
 		Assert.Equal(licence, o.Contains("[firebase] License_check_failed\n[unity-analytics] License_check_failed"));
 		Assert.DoesNotContain("[firebase] Buy_Coins_Item", o);
 		Assert.DoesNotContain("[unity-analytics] Spent_Coins", o);
+	}
+
+	// Until both have started, the arena takes no taps; after the battle, the maps take them again.
+	[Fact]
+	public void TheArenaWaitsForTheStartAndTheMapsTakeTapsAfterTheBattle()
+	{
+		string[] p = Parts(new Start().Run(Then(Battle.Take(5).ToArray(), "click ArenaSlimes", "wait 1", "screen", "--", "tap MultiplayerBattleManager ready",
+			"tap Opponent start", "wait 1", "tap Opponent end 0", "wait 6", "tap MenuManager goMapMenu World", "click SlimeNest", "wait 1", "screen")));
+		Assert.Contains("ArenaSlimes", p[0]);
+		Assert.DoesNotContain("BattleScreen", p[0]);
+		Assert.Contains("finish battle", p[1]);
+		Assert.Contains("BattleEnemy.hp: 8/8", p[1]);
 	}
 
 	// Ending early: whoever gives up or leaves loses their score; before the start it just closes.

@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using Xunit.Sdk;
+
+[assembly: Start.Cleanup]
 
 // Runs the start (example/) in a fresh process, fed with commands, as a person would.
 public class Start
@@ -8,7 +13,8 @@ public class Start
 	public readonly string dir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
 	public string player = "player1";
 	public string error = "";
-	public readonly System.Collections.Generic.Dictionary<string, string> env = new System.Collections.Generic.Dictionary<string, string>(); // more settings for the start
+	public readonly Dictionary<string, string> env = new Dictionary<string, string>(); // more settings for the start
+	static readonly List<string> dirs = new List<string>();
 
 	public string prefsFile => Path.Combine(dir, "prefs-" + player + ".txt");
 	public string cloudDir => Path.Combine(dir, "cloud");
@@ -16,6 +22,19 @@ public class Start
 	public Start()
 	{
 		Directory.CreateDirectory(dir);
+		dirs.Add(dir);
+	}
+
+	// After each test, the folders of its starts go.
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public class Cleanup : BeforeAfterTestAttribute
+	{
+		public override void After(MethodInfo test)
+		{
+			foreach (string d in dirs)
+				Directory.Delete(d, true);
+			dirs.Clear();
+		}
 	}
 
 	// Plays the commands (one a line) and returns what the start printed.

@@ -56,7 +56,7 @@ public class StartTests
 		s.player = "player1";
 		string[] o = Parts(s.Run("tap Tutorial Yes", "tap MenuManager goDirect 2,0,0", "tap ShopSofa add", "wait 0.5", "screen", "--", "wait 8", "screen", "--",
 			"tap Money click", "screen", "--", "tap MenuManager goMainMenu", "tap Gems click", "screen", "--",
-			"tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "tap PlayerRow(Clone) view", "tap MenuManager goMainMenu", "tap Money click", "tap Gems click", "screen"));
+			"tap MenuManager goDirect 5", "tap MultiplayerSocial showList", "tap p2 view", "tap MenuManager goMainMenu", "tap Money click", "tap Gems click", "screen"));
 		Assert.Contains("MoneyText: 11,900", o[0]);
 		Assert.Contains("MoneyText: 11,500", o[1]);
 		Assert.Contains("ShopMoney/MoneyCoins", o[2]);

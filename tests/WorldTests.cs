@@ -22,15 +22,18 @@ public class WorldTests
 	public void TrophiesUnlockOnceWithTheAllTrophiesOneLastAndAreKept()
 	{
 		var s = new Start();
-		// Saved progress meeting every condition: a million coins, every monster met, 1001 caught.
+		// Saved progress meeting every condition: a million coins, every monster met, 1001 caught, seven castles.
 		File.WriteAllText(s.prefsFile, "I\tTutorial\t1\nI\tmoney\t1000001\nI\tMonstersCollected\t1001\n"
-			+ string.Concat(Enumerable.Range(0, 6).Select(k => "I\tM" + k + ".k=\t1\n")));
+			+ string.Concat(Enumerable.Range(0, 8).Select(k => "I\tM" + k + ".k=\t1\nI\tcastle" + k + ".a=\t1\n")));
 		string o = s.Run("wait 2", "screen");
 		Assert.Contains("TrophyText: Champion: every trophy", o);
-		foreach (int k in new[] { 0, 1, 2, 4 })
+		for (int k = 0; k < 5; k++) {
 			Assert.Contains("[social] achievement " + k + " unlocked", o);
-		Assert.DoesNotContain("achievement 3", o);
-		Assert.Contains("I\tTrophy2\t1", s.Saved());
+			Assert.Contains("TrophyShelf/Trophy" + k + ": [trophy_", o);
+		}
+		Assert.DoesNotContain("achievement 5", o);
+		Assert.DoesNotContain("Trophy5", o);
+		Assert.Contains("I\tTrophy3\t1", s.Saved());
 		Assert.DoesNotContain("TrophyText", s.Run("wait 2", "screen"));
 	}
 
@@ -38,13 +41,13 @@ public class WorldTests
 	public void BossTrophyUnlocksOnceAndTheShelfShowsUnlockedOnes()
 	{
 		Build();
-		TrophyManager.unlock(3);
+		TrophyManager.unlock(5);
 		Engine.Frame(0.1f);
 		Assert.Equal("Minotaur slayer", Engine.Find("TrophyText").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.True(Engine.Find("Trophy3").GetComponent<Renderer>().enabled);
+		Assert.True(Engine.Find("Trophy5").GetComponent<Renderer>().enabled);
 		Assert.False(Engine.Find("Trophy0").GetComponent<Renderer>().enabled);
 		Run("tap TrophyScreen SetActive false");
-		TrophyManager.unlock(3);
+		TrophyManager.unlock(5);
 		Assert.False(Engine.Find("TrophyScreen").activeSelf);
 	}
 
@@ -52,17 +55,18 @@ public class WorldTests
 	public void TutorialStepsWaitForTheirGoalsAndOnlyTheirButtonsWork()
 	{
 		var s = new Start();
-		string[] o = Parts(s.Run("wait 1", "screen", "tap Money click", "--", "tap Tutorial nextStep", "wait 1", "screen", "tap Gems click", "tap Money click", "--",
+		string[] o = Parts(s.Run("wait 1", "screen", "tap Money click", "--", "tap Tutorial nextStep", "wait 1", "screen", "tap Tutorial nextStep", "tap Gems click",
+			"tap Money click", "--",
 			"wait 1", "screen", "tap MenuManager goDirect 2,1,0", "tap ShopCottage buy", "--", "wait 1", "screen", "tap MenuManager goDirect 2,0,0", "tap ShopSofa add", "--",
 			"wait 1", "screen", "tap MenuManager goMapMenu World", "click HuntCabin(Clone)", "--", "wait 1", "screen", "tap Tutorial nextStep", "wait 1", "--", "screen"));
 		string[] texts = { "Welcome", "Tap your coins", "Every lord", "Now buy a sofa", "Open the world map", "Have fun" };
 		for (int k = 0; k < texts.Length; k++)
 			Assert.Contains("TutorialText: " + texts[k], o[k]);
 		Assert.Contains("refused", o[0]);
-		Assert.Contains("refused", o[1]);
+		Assert.Equal(2, Count(o[1], "refused")); // Next is hidden while the step waits
 		Assert.Contains("TutorialNext: Next", o[5]);
 		Assert.DoesNotContain("TutorialNext", o[2]);
-		Assert.Equal(2, o.Sum(p => p.Split("refused").Length - 1));
+		Assert.Equal(3, o.Sum(p => Count(p, "refused")));
 		Assert.DoesNotContain("Tutorial", o[6]);
 		Assert.DoesNotContain("TutorialText", s.Run("wait 1", "screen"));
 	}
@@ -138,18 +142,24 @@ public class WorldTests
 		Assert.True(TimeSystem.isNight());
 		Assert.True(Camera.main.backgroundColor.b < 0.5f);
 		Assert.True(Playing("Crickets"));
-		Engine.Wait(230);
-		Assert.True(Playing("Rooster"));
+		Assert.False(Playing("Birds"));
+		// The rooster crows each morning; a crow ends.
+		for (int day = 0; day < 2; day++) {
+			TimeSystem.setToDay();
+			Engine.Wait(1);
+			Assert.True(Playing("Rooster"));
+			Engine.Wait(5);
+			Assert.False(Playing("Rooster"));
+		}
 		Assert.False(Playing("Crickets"));
 	}
 
 	[Fact]
-	public void ClockMovesOnToDayOrNightAcrossMidnightAndAShakeReturnsHome()
+	public void ClockMovesOnToDayOrNightAcrossMidnight()
 	{
 		Engine.Reset();
 		Engine.BeginScene();
 		new GameObject("Clock").AddComponent<TimeSystem>();
-		Shake shake = new GameObject("Tree").AddComponent<Shake>();
 		Engine.EndScene();
 		Assert.False(TimeSystem.isNight());
 		TimeSystem.setToNight();
@@ -163,14 +173,5 @@ public class WorldTests
 		Engine.Wait(175);
 		Assert.Equal(2, TimeSystem.getDay());
 		Assert.True(TimeSystem.isNight());
-
-		Vector3 home = new Vector3(1, 2, 0);
-		shake.transform.localPosition = home;
-		shake.shake(1, 3, 0.5f);
-		Engine.Frame(0.1f);
-		Assert.NotEqual(home, shake.transform.localPosition);
-		shake.shake(1, 3, 0.5f);
-		Engine.Wait(1.5f);
-		Assert.Equal(home, shake.transform.localPosition);
 	}
 }

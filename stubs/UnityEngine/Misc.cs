@@ -180,17 +180,20 @@ namespace UnityEngine {
 		public void ResetTrigger(string n) => triggers.Remove(n);
 	}
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object {
+		public readonly float length; // seconds
+		public AudioClip(string name, float length) { this.name = name; this.length = length; }
+	}
+	// Plays its clip for the clip's length in real time, or on and on when it loops; no clip, no sound.
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute;
+		public float volume = 1;
+		public bool loop;
 		[NonSerialized] bool playing;
-		public bool isPlaying => playing && isActiveAndEnabled;
-		public void Play() => playing = true;
+		[NonSerialized] float end;
+		public bool isPlaying => playing && isActiveAndEnabled && clip != null && (loop || Time.unscaledTime < end);
+		public void Play() { playing = true; end = Time.unscaledTime + (clip != null ? clip.length : 0); }
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
-		public void PlayOneShot(AudioClip c, float volumeScale = 1) { }
 	}
 }
 
