@@ -12,7 +12,6 @@ namespace Firebase.Analytics
 
 		public Parameter(string name, string value) { this.name = name; this.value = value; }
 		public Parameter(string name, long value) : this(name, value.ToString(CultureInfo.InvariantCulture)) { }
-		public Parameter(string name, double value) : this(name, value.ToString(CultureInfo.InvariantCulture)) { }
 	}
 
 	public static class FirebaseAnalytics

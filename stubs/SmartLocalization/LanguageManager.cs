@@ -10,7 +10,6 @@ namespace SmartLocalization
 		static LanguageManager instance;
 		public static LanguageManager Instance { get { return instance ?? (instance = new LanguageManager()); } }
 
-		public string CurrentLanguage { get; private set; }
 		readonly Dictionary<string, string> texts = new Dictionary<string, string>();
 
 		LanguageManager()
@@ -20,7 +19,6 @@ namespace SmartLocalization
 
 		public void ChangeLanguage(string code)
 		{
-			CurrentLanguage = code;
 			texts.Clear();
 			string path = Path.Combine(AppContext.BaseDirectory, "Data", "Lang", code + ".txt");
 			if (!File.Exists(path))

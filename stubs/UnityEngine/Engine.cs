@@ -62,7 +62,7 @@ namespace UnityEngine {
 			Debug.LogError("Tap: no method " + method + " on " + go.name);
 			return false;
 		}
-		public static void Click(Vector2 screenPos) { Input.mousePosition = screenPos; Input.down = Input.up = true; Frame(TapDt); }
+		public static void Click(Vector2 screenPos) { Input.mousePosition = screenPos; Input.up = true; Frame(TapDt); }
 		public static void Drag(GameObject go, Vector2 delta) {
 			if (go != null && go.activeInHierarchy) {
 				var e = new PointerEventData { delta = delta, position = Input.mousePosition };
@@ -72,7 +72,6 @@ namespace UnityEngine {
 			}
 			Frame(TapDt);
 		}
-		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 		public static void Quit() { Broadcast("OnApplicationQuit", null); PlayerPrefs.Save(); }
 		static void Broadcast(string m, object arg) {
 			foreach (var g in Scene()) if (g.activeInHierarchy) foreach (var c in g.comps.ToArray())
@@ -146,7 +145,7 @@ namespace UnityEngine {
 		}
 
 		// Instantiate: deep copy of the tree; serialized fields copied, references inside the tree re-pointed at the copies.
-		internal static Object Clone(Object original, Transform parent, bool stays, Vector3? pos, Quaternion rot) {
+		internal static Object Clone(Object original, Transform parent, bool stays) {
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src is null) { var x = (Object)original.MemberwiseCopy(); x.name = original.name + "(Clone)"; return x; }
@@ -159,8 +158,8 @@ namespace UnityEngine {
 			} finally { building--; }
 			copy.name = src.name + "(Clone)";
 			Transform t = copy.transform, o = src.transform;
-			bool world = parent is null || stays || pos != null;
-			if (world) { t.localPosition = pos ?? o.position; t.localRotation = pos != null ? rot : o.rotation; }
+			bool world = parent is null || stays;
+			if (world) { t.localPosition = o.position; t.localRotation = o.rotation; }
 			if (parent is object) t.SetParent(parent, world);
 			Sync(copy);
 			return (Object)map[original];
@@ -232,18 +231,14 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeScale = 1;
-		public static int frameCount;
-		public static float realtimeSinceStartup => unscaledTime;
-		internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; unscaledTime += dt; frameCount++; }
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; frameCount = 0; }
+		internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; unscaledTime += dt; }
+		internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; }
 	}
 
 	public static class Input {
 		public static Vector3 mousePosition;
-		internal static bool down, up;
-		public static bool GetMouseButtonDown(int b) => b == 0 && down;
+		internal static bool up;
 		public static bool GetMouseButtonUp(int b) => b == 0 && up;
-		public static bool GetMouseButton(int b) => b == 0 && down;
-		internal static void Clear() => down = up = false;
+		internal static void Clear() => up = false;
 	}
 }

@@ -10,14 +10,9 @@ namespace UnityEngine {
 	public class SerializeField : Attribute { }
 	public class HideInInspector : Attribute { }
 	public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines = 3, int maxLines = 3) { } }
 
 	public static class Debug {
 		public static void Log(object m) => Console.WriteLine(m);
-		public static void LogWarning(object m) => Console.Error.WriteLine("Warning: " + m);
 		public static void LogError(object m) => Console.Error.WriteLine("Error: " + m);
 		public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
 	}
@@ -58,7 +53,6 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) => D[key] = ('F', value.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => D[key] = ('S', value ?? "");
 		public static bool HasKey(string key) => D.ContainsKey(key);
-		public static void DeleteKey(string key) => D.Remove(key);
 		public static void DeleteAll() => D.Clear();
 		public static void Save() => File.WriteAllLines(Path, D.Select(e => e.Value.t + "\t" + Esc(e.Key) + "\t" + Esc(e.Value.v)));
 	}
@@ -76,7 +70,6 @@ namespace UnityEngine {
 		public static Object Load(string path) => reg.FirstOrDefault(e => e.path == Norm(path)).asset;
 		public static T Load<T>(string path) where T : Object => reg.Where(e => e.path == Norm(path)).Select(e => As<T>(e.asset)).FirstOrDefault(a => a != null);
 		public static Object[] LoadAll(string path) => reg.Where(e => Norm(path) == "" || e.path.StartsWith(Norm(path) + "/")).Select(e => e.asset).ToArray();
-		public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path).Select(As<T>).Where(a => a != null).ToArray();
 		static T As<T>(Object o) where T : Object => o as T ?? (o is GameObject g && typeof(Component).IsAssignableFrom(typeof(T)) ? g.GetComponent(typeof(T)) as T : null);
 		public static void UnloadUnusedAssets() { }
 	}
@@ -85,17 +78,15 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width = 1280, height = 720, sleepTimeout = SleepTimeout.SystemSetting;
 	}
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { ForceSoftware }
 	public static class Cursor {
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
 	}
 
 	public class Camera : Behaviour {
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public Color backgroundColor = Color.black;
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-		public float aspect => Screen.width / (float)Screen.height;
 		public Vector3 ScreenToWorldPoint(Vector3 s) {
 			float u = orthographicSize / (Screen.height / 2f);
 			return transform.position + new Vector3((s.x - Screen.width / 2f) * u, (s.y - Screen.height / 2f) * u, s.z);
@@ -119,13 +110,6 @@ namespace UnityEngine {
 			return Math.Abs(p.x - c.x) <= Math.Abs(h.x) && Math.Abs(p.y - c.y) <= Math.Abs(h.y);
 		}
 	}
-	public class CircleCollider2D : Collider2D {
-		public float radius = .5f;
-		internal override bool Hit(Vector2 p) {
-			Vector3 s = transform.lossyScale;
-			return Vector2.Distance(p, (Vector2)transform.position + Vector2.Scale(offset, s)) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-		}
-	}
 	public static class Physics2D {
 		// The last created of the enabled colliders under the point wins.
 		public static Collider2D OverlapPoint(Vector2 point) => Object.FindObjectsOfType<Collider2D>().LastOrDefault(c => c.enabled && c.Hit(point));
@@ -141,11 +125,8 @@ namespace UnityEngine {
 		public Color color = Color.white;
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-		public Material(Material m) { shader = m.shader; color = m.color; props = new Dictionary<string, object>(m.props); }
 		public void SetColor(string n, Color c) { if (n == "_Color") color = c; props[n] = c; }
-		public Color GetColor(string n) => n == "_Color" ? color : props.TryGetValue(n, out var v) ? (Color)v : default;
 		public void SetFloat(string n, float v) => props[n] = v;
-		public float GetFloat(string n) => props.TryGetValue(n, out var v) ? (float)v : 0;
 		public void SetTextureOffset(string n, Vector2 o) => props[n + "_ST"] = o;
 		public Vector2 GetTextureOffset(string n) => props.TryGetValue(n + "_ST", out var v) ? (Vector2)v : Vector2.zero;
 	}
@@ -155,7 +136,6 @@ namespace UnityEngine {
 		public Rect rect;
 		public Texture2D texture;
 		public Sprite(string name, float width, float height) { this.name = name; rect = new Rect(0, 0, width, height); texture = new Texture2D((int)width, (int)height); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite(texture.name, rect.width, rect.height) { texture = texture, rect = rect };
 	}
 
 	public class Renderer : Component {
@@ -171,13 +151,8 @@ namespace UnityEngine {
 	public class MeshRenderer : Renderer { }
 
 	public class Animator : Behaviour {
-		public float speed = 1;
 		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public readonly HashSet<string> triggers = new HashSet<string>();
 		public void SetBool(string n, bool v) => bools[n] = v;
-		public bool GetBool(string n) => bools.TryGetValue(n, out var v) && v;
-		public void SetTrigger(string n) => triggers.Add(n);
-		public void ResetTrigger(string n) => triggers.Remove(n);
 	}
 
 	public class AudioClip : Object {
@@ -198,7 +173,7 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.Analytics {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+	public enum AnalyticsResult { Ok }
 	public static class Analytics {
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData = null) {
 			Console.WriteLine("[unity-analytics] " + customEventName + string.Concat((eventData ?? new Dictionary<string, object>()).Select(e => " " + e.Key + "=" + Convert.ToString(e.Value, CultureInfo.InvariantCulture))));

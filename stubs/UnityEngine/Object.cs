@@ -16,18 +16,13 @@ namespace UnityEngine {
 		internal static bool Dead(Object o) => o is null || o.destroyed;
 		public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !Dead(o);
 		public override bool Equals(object o) => o is Object x ? ReferenceEquals(this, x) : o == null && destroyed;
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null, default);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays, null, default);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, true, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false);
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays);
 		public static void Destroy(Object o, float t = 0) { if (!Dead(o)) Engine.doomed.Add((o, Time.time + t)); }
 		public static void DestroyImmediate(Object o) => Engine.Kill(o);
-		public static void DontDestroyOnLoad(Object o) { }
-		public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			var l = new List<T>();
 			foreach (var g in Engine.Scene()) if (g.activeInHierarchy) foreach (var c in g.comps) if (c is T t) l.Add(t);
@@ -40,7 +35,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool asset, active = true;
 		public string tag = "Untagged";
 		public int layer;
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components) {
 			this.name = name;
 			Engine.objects.Add(this);
@@ -49,12 +43,9 @@ namespace UnityEngine {
 		}
 		internal void Attach(Component c) { c.go = this; comps.Add(c); }
 		public Transform transform => (Transform)comps[0];
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool v) { if (active == v) return; active = v; Engine.Sync(this); }
-		public bool CompareTag(string t) => tag == t;
-		public static GameObject Find(string n) { foreach (var g in Engine.Scene()) if (g.name == n && g.activeInHierarchy) return g; return null; }
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t) {
@@ -91,11 +82,6 @@ namespace UnityEngine {
 				if (includeInactive || t.go.activeInHierarchy) { var c = t.go.GetComponent<T>(); if (c != null) return c; }
 			return default;
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-			var l = new List<T>();
-			for (var t = transform; t is object; t = t.p) if (includeInactive || t.go.activeInHierarchy) l.AddRange(t.go.GetComponents<T>());
-			return l.ToArray();
-		}
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Engine.Send(this, methodName, value, value != null, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => Engine.Send(this, methodName, null, false, options);
 	}
@@ -108,14 +94,10 @@ namespace UnityEngine {
 		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
 	}
 
 	public class Behaviour : Component {
@@ -127,9 +109,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this));
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.m == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => ReferenceEquals(i.b, this) && i.m == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 
@@ -153,15 +132,8 @@ namespace UnityEngine {
 		public Transform GetChild(int i) => kids[i];
 		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 		public bool IsChildOf(Transform t) { for (var x = this; x is object; x = x.p) if (x == t) return true; return false; }
-		public Transform Find(string n) {
-			Transform t = this;
-			foreach (var s in n.Split('/')) { t = t.kids.Find(k => k.name == s); if (t is null) return null; }
-			return t;
-		}
 		public int GetSiblingIndex() => p is null ? 0 : p.kids.IndexOf(this);
 		public void SetSiblingIndex(int i) { if (p is null) return; p.kids.Remove(this); p.kids.Insert(Math.Clamp(i, 0, p.kids.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		public Vector3 position {
 			get => p is null ? localPosition : p.TransformPoint(localPosition);
@@ -171,15 +143,10 @@ namespace UnityEngine {
 			get => p is null ? localRotation : p.rotation * localRotation;
 			set => localRotation = p is null ? value : Quaternion.Inverse(p.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => p is null ? localScale : Vector3.Scale(p.lossyScale, localScale);
 		public Vector3 TransformPoint(Vector3 v) { v = localRotation * Vector3.Scale(localScale, v) + localPosition; return p is null ? v : p.TransformPoint(v); }
 		public Vector3 InverseTransformPoint(Vector3 v) { if (p is object) v = p.InverseTransformPoint(v); return Div(Quaternion.Inverse(localRotation) * (v - localPosition), localScale); }
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? a.x : a.x / b.x, b.y == 0 ? a.y : a.y / b.y, b.z == 0 ? a.z : a.z / b.z);
-		public void Translate(Vector3 v) => localPosition += v;
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(euler), relativeTo);
-		public void Rotate(float x, float y, float z) => Turn(Quaternion.Euler(x, y, z), Space.Self);
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
 		void Turn(Quaternion q, Space s) { if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation; }
 	}

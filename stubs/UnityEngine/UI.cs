@@ -4,27 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	[Serializable]
 	public class UnityEvent {
 		public List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction a) => calls.Add(a);
-		public void RemoveListener(UnityAction a) => calls.Remove(a);
-		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var a in calls.ToArray()) a(); }
 		// What the inspector wires (target object and method name); Engine.Tap presses it.
 		public List<(Object target, string method)> persistent = new List<(Object, string)>();
 		public void AddPersistent(Object target, string method) => persistent.Add((target, method));
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> {
-		public List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> a) => calls.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
-		public void RemoveAllListeners() => calls.Clear();
-		public void Invoke(T0 v) { foreach (var a in calls.ToArray()) a(v); }
 	}
 }
 
@@ -47,7 +35,6 @@ namespace UnityEngine.UI {
 	}
 	public class Text : Graphic {
 		public string text = "";
-		public int fontSize = 14;
 	}
 	public class Image : Graphic {
 		public Sprite sprite;
@@ -65,10 +52,8 @@ namespace UnityEngine.UI {
 		// A drag moves the content with the pointer (no elasticity or inertia).
 		public void OnDrag(PointerEventData e) { if (content != null) content.anchoredPosition += e.delta; }
 		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
-		public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }
 	}
 	public class LayoutElement : UIBehaviour {
-		public float preferredWidth = -1, preferredHeight = -1;
+		public float preferredWidth = -1;
 	}
 }
