@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -83,8 +82,8 @@ public class BattleTests
 	{
 		Start s = Seeded();
 		string o = s.Run(Map, Fight("SlimeNest", 6), "screen", "tap MonsterFound SetActive false", Fight("SlimeNest", 6), "screen");
-		Assert.Single(Regex.Matches(o, "FoundMonster.name: Slime"));
-		Assert.Single(Regex.Matches(o, "Monster_discovered item_name=Slime"));
+		Assert.Equal(1, Count(o, "FoundMonster.name: Slime"));
+		Assert.Equal(1, Count(o, "Monster_discovered item_name=Slime"));
 	}
 
 	[Fact]
@@ -108,10 +107,10 @@ public class BattleTests
 		string o = s.Run(Buy("NightPotion", 2), Buy("DayPotion", 2), "tap UseDayPotion use", "tap UseNightPotion use", "tap UseNightPotion use",
 			"tap UseDayPotion use", "tap UseNightPotion use", "screen", "sleep 4.5", "wait 0.2", "screen", "tap UseNightPotion use");
 		// day refused at day, night refused at night, night refused while the day potion's group is busy, then freed
-		Assert.Equal(2, Regex.Matches(o, "Use_Potion item_name=Night").Count);
-		Assert.Single(Regex.Matches(o, "Use_Potion item_name=Day"));
+		Assert.Equal(2, Count(o, "Use_Potion item_name=Night"));
+		Assert.Equal(1, Count(o, "Use_Potion item_name=Day"));
 		Assert.Contains("PotionCounter.time: 0:2", o);
-		Assert.Single(Regex.Matches(o, "PotionCounter.time"));
+		Assert.Equal(1, Count(o, "PotionCounter.time"));
 	}
 
 	[Fact]
@@ -129,8 +128,8 @@ public class BattleTests
 		string loss = Fight("PhoenixTile(Clone)", 8);
 		string o = s.Run(Buy("LegendPotion"), "tap UseLegendPotion use", "wait 11", loss, loss, loss, loss, "screen", loss, "screen",
 			"tap MsgGoManager go", Map, loss, "screen", "click PhoenixTile(Clone)", "wait 1.2", "tap MonsterCatchManager exit true", "wait 2", "screen");
-		Assert.Equal(6, Regex.Matches(o, "item_name=Lend item_category=Lose").Count);
-		Assert.Single(Regex.Matches(o, "MsgGoText: Buy a new weapon"));
+		Assert.Equal(6, Count(o, "item_name=Lend item_category=Lose"));
+		Assert.Equal(1, Count(o, "MsgGoText: Buy a new weapon"));
 		Assert.Contains("I\tneed_weapon\t1", s.Saved());
 		Assert.DoesNotContain("category=Win", o);
 		Assert.DoesNotContain("BattleEnemy.hp", o.Substring(o.LastIndexOf("MsgGoText")));
@@ -158,7 +157,7 @@ public class BattleTests
 		Assert.Contains("StarsText: 370/370", o);
 		Assert.Contains("ClassView.top: Top rank", o);
 		Assert.DoesNotContain("ClassView.next", o);
-		Assert.Single(Regex.Matches(o, "EVENT_ID_XP_EARNED"));
+		Assert.Equal(1, Count(o, "EVENT_ID_XP_EARNED"));
 	}
 
 	[Fact]
