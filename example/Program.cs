@@ -51,7 +51,8 @@ public static class Program {
 		int h = name.LastIndexOf('#'), k;
 		if (h < 0 || !int.TryParse(name.Substring(h + 1), out k))
 			return Engine.Find(name);
-		return Hierarchy().Where(t => t.name == name.Substring(0, h)).Select(t => t.gameObject).ElementAtOrDefault(k - 1);
+		string n = name.Substring(0, h);
+		return Hierarchy().Where(t => t.name == n).Select(t => t.gameObject).ElementAtOrDefault(k - 1);
 	}
 
 	// The active objects in the scene's hierarchy order: roots as made, each before its children in their order.
