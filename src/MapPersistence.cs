@@ -120,7 +120,6 @@ public class MapPersistence : SaveLoad
 		if (!m.validObject(t, i, j, r))
 			return;
 		t = Instantiate(a.o).GetComponent<TileObject>();
-		t.name = name;
 		m.placeObject(t, i, j, r);
 	}
 }

@@ -127,7 +127,7 @@ public class MapTests
 		Assert.Equal(9, Count(p[2], "AreaTile.label"));
 		Assert.DoesNotContain("AreaTile", p[3]);
 		Thread.Sleep(2500);
-		p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap HuntCabin unload", "screen"));
+		p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap HuntCabin(Clone) unload", "screen"));
 		Assert.Contains("HuntCabinFull: Full!", p[0]);
 		Assert.Contains("Unload_trap", p[1]);
 		Assert.DoesNotContain("Full!", p[1]);
@@ -142,11 +142,11 @@ public class MapTests
 		Assert.Contains("GoldCabinEmpty: No monsters here", o);
 		Assert.DoesNotContain("Gold ready!", o);
 		Thread.Sleep(2500);
-		// The two share a name: GoldCabin#k is the k-th on the screen.
-		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap GoldCabin#2 unload", "tap GoldCabin#1 unload", "screen"));
+		// The two share a name: GoldCabin(Clone)#k is the k-th on the screen.
+		string[] p = Parts(s.Run("tap MenuManager goMapMenu World", "wait 0.5", "screen", Mark, "tap GoldCabin(Clone)#2 unload", "tap GoldCabin(Clone)#1 unload", "screen"));
 		Assert.Equal(1, Count(p[0], "GoldCabinFull: Gold ready!"));
 		Assert.Equal(1, Count(p[0], "GoldCabinEmpty: No monsters here"));
-		Assert.Contains("GoldCabin/GoldCabinUI/GoldCabinEmpty", p[0].Substring(p[0].IndexOf("GoldCabinFull")));
+		Assert.Contains("GoldCabin(Clone)/GoldCabinUI/GoldCabinEmpty", p[0].Substring(p[0].IndexOf("GoldCabinFull")));
 		Assert.StartsWith("refused", p[1].Trim());
 		Assert.Contains("earn_virtual_currency virtual_currency_name=Coins value=600", p[1]);
 		Assert.DoesNotContain("Gold ready!", p[1]);
