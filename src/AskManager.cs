@@ -4,8 +4,8 @@ using UnityEngine.Events;
 
 
 /// <summary>
-/// One shared yes/no prompt. Each show call replaces the text and its own kind of target. An answer
-/// clears both targets.
+/// One shared yes/no prompt. Each show call replaces the text and the target. An answer clears the
+/// target.
 /// </summary>
 public class AskManager : MonoBehaviour {
 	public GameObject screen;
@@ -28,6 +28,7 @@ public class AskManager : MonoBehaviour {
 		a.screen.SetActive (true);
 		a.text.text = text;
 		a.o = o;
+		a.e = null;
 	}
 
 	/// <summary>
@@ -38,6 +39,7 @@ public class AskManager : MonoBehaviour {
 		a.screen.SetActive (true);
 		a.text.text = text;
 		a.e = e;
+		a.o = null;
 	}
 
 	public void yes()
@@ -61,7 +63,7 @@ public class AskManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hides the prompt but keeps both targets, so they remain set until the next answer.
+	/// Hides the prompt but keeps its target, so it remains set until the next show or answer.
 	/// </summary>
 	public static void forceHide()
 	{

@@ -34,7 +34,7 @@ public class CastleViewManager : MonoBehaviour {
 		screen.SetActive (true);
 
 		image.sprite = a.sprite;
-		nameText.text = a.showName;
+		nameText.text = TextLang.get (a.showName);
 		floorsText.text = TextLang.get ("floors") + ": " + a.floors.ToString ();
 		capacityText.text = TextLang.get ("fish_boat_limit") + ": " + a.capacity.ToString ();
 		moneyView.Build (a.isSpecial, a.value);
@@ -51,12 +51,13 @@ public class CastleViewManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// coins == true selects the gem purchase, logged as "Buy_Gems_Castle". The rank check runs
-	/// before MoneyView.buy is called.
+	/// coins == true selects the gem purchase, logged as "Buy_Gems_Castle"; a gem castle is always
+	/// paid in gems. The rank check runs before MoneyView.buy is called.
 	/// </summary>
 	public void buy(bool coins)
 	{
         CastleValues a = CastleAttrs.get (name);
+        coins |= a.isSpecial;
 		if (Stars.instance.rank < a.minRank){
 			MsgManager.show (TextLang.get ("need_rank"), true);
 			return;

@@ -23,7 +23,7 @@ public class DungeonBossButton : SaveLoad
             MissionGenericAttrs generic = new MissionGenericAttrs();
             generic.nameText = "boss_name_" + (map.mapID+1) + "_" + (map.dungeonLevel+1);
             generic.text = "boss_desc_" + (map.mapID+1) + "_" + (map.dungeonLevel+1);
-            generic.requires = new MissionRequireAttr[1];
+            generic.requires = new MissionRequireAttr[(map.artifacts > 0 ? 1 : 0) + (map.artifacts2 > 0 ? 1 : 0) + (map.artifacts3 > 0 ? 1 : 0)];
             int i = 0;
             if (map.artifacts > 0)
             {
@@ -31,6 +31,7 @@ public class DungeonBossButton : SaveLoad
                 generic.requires[i].type = RequireType.Item;
                 generic.requires[i].name = "Artifact";
                 generic.requires[i].quantity = map.artifacts;
+                i++;
             }
             if (map.artifacts2 > 0)
             {
@@ -38,6 +39,7 @@ public class DungeonBossButton : SaveLoad
                 generic.requires[i].type = RequireType.Item;
                 generic.requires[i].name = "Artifact2";
                 generic.requires[i].quantity = map.artifacts2;
+                i++;
             }
             if (map.artifacts3 > 0)
             {
@@ -45,6 +47,7 @@ public class DungeonBossButton : SaveLoad
                 generic.requires[i].type = RequireType.Item;
                 generic.requires[i].name = "Artifact3";
                 generic.requires[i].quantity = map.artifacts3;
+                i++;
             }
             GenericMissionScreen.show(generic, map.bossSprite, gameObject);
         }

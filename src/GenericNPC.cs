@@ -29,10 +29,10 @@ public class GenericNPC : MonoBehaviour {
         missionNameText.text = TextLang.get("Quests", ':', m.nameText);
         missionText.text = processText(m, TextLang.get("Quests", ':', m.text));
 
+        while (taskRequiresView.transform.childCount > 0) {
+            DestroyImmediate(taskRequiresView.transform.GetChild(0).gameObject);
+        }
         if (m.requires.Length > 0) {
-            while (taskRequiresView.transform.childCount > 0) {
-                DestroyImmediate(taskRequiresView.transform.GetChild(0).gameObject);
-            }
             foreach (var require in m.requires) {
                 GameObject g = GameObject.Instantiate(missionBase.gameObject);
                 g.transform.SetParent(taskRequiresView.transform, true);

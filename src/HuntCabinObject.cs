@@ -137,10 +137,11 @@ public class HuntCabinObject : MonoBehaviour
                 else
                 {
                     int p = Mathf.FloorToInt((float)m.value * capacity * priceFactor);
-                    if (Money.canAdd(p))
+                    if (!Money.canAdd(p))
                     {
-                        Money.add(p, transform);
+                        return;
                     }
+                    Money.add(p, transform);
                 }
                 break;
             }

@@ -62,7 +62,7 @@ public class LendaryMonsterGenerator : MonoBehaviour
 
                 
 
-                if (tentatives < 25 && objects.validObject(t, l, c, 0))
+                if (objects.validObject(t, l, c, 0))
                 {
                     TileObject o = GameObject.Instantiate(t).GetComponent<TileObject>();
                     objects.placeObject(o, l, c, 0);

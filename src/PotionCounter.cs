@@ -10,7 +10,7 @@ public class PotionCounter : MonoBehaviour {
 
     void Update() {
         TimeSpan t = t0.Subtract(DateTime.Now);
-        timeText.text = t.Minutes + ":" + t.Seconds;
+        timeText.text = (int)t.TotalMinutes + ":" + t.Seconds.ToString("00");
         if (t.TotalSeconds <= 0) {
             BaitManager.useGroup[b.group] = null;
             Destroy(gameObject);

@@ -285,7 +285,7 @@ public class TutorialManager : SaveLoad
 
     public static Step getStep()
     {
-        if (t.finished) return null;
+        if (t.finished || t.actual >= t.steps.Length) return null;
         return t.steps[t.actual];
     }
 

@@ -109,7 +109,7 @@ public class BattleTests
 		// day refused at day, night refused at night, night refused while the day potion's group is busy, then freed
 		Assert.Equal(2, Count(o, "Use_Potion item_name=Night"));
 		Assert.Equal(1, Count(o, "Use_Potion item_name=Day"));
-		Assert.Contains("PotionCounter.time: 0:2", o);
+		Assert.Contains("PotionCounter.time: 0:02", o);
 		Assert.Equal(1, Count(o, "PotionCounter.time"));
 	}
 

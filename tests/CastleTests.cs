@@ -132,6 +132,16 @@ public class CastleTests
 	}
 
 	[Fact]
+	public void AGemCastleIsPaidInGemsFromTheCoinButtonToo()
+	{
+		Start s = Seeded("I\tp_money\t20");
+		string o = s.Run("tap CastleViewManager show Palace", "tap CastleViewManager buyWithMoney", "tap MenuManager goDirect 2,1,0", "screen");
+		Assert.Contains("MsgText: Not enough gems", o);
+		Assert.DoesNotContain("ShopPalace.owned", o);
+		Assert.Contains("MoneyText: 12,000", o);
+	}
+
+	[Fact]
 	public void EditScreenEditsOnlyTheCurrentCastlesFloors()
 	{
 		Engine.Reset();

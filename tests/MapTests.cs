@@ -91,6 +91,19 @@ public class MapTests
 		Assert.DoesNotContain("BattleScreen", p[2]);
 	}
 
+	// A boss asking for two artifact kinds lists both.
+	[Fact]
+	public void BossListsEachArtifactKindItNeeds()
+	{
+		WorldTests.Build();
+		UnityEngine.Engine.Find("Dungeon1").GetComponent<Map>().artifacts2 = 2;
+		StringWriter o = new StringWriter();
+		foreach (string c in new[] { "tap MenuManager goMapMenu Dungeon1", "click Dungeon1Boss", "screen" })
+			Program.Run(c, o);
+		Assert.Contains("RequireRow.count: 0/1", o.ToString());
+		Assert.Contains("RequireRow.count: 0/2", o.ToString());
+	}
+
 	[Fact]
 	public void ContainerGivesItsRewardOnce()
 	{

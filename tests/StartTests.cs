@@ -103,7 +103,6 @@ public class StartTests
 		Engine.Tap(Engine.Find("AskManager"), "no", null);
 		AskManager.show("sure?", t.gameObject);
 		Engine.Tap(Engine.Find("AskManager"), "yes", null);
-		Assert.Equal("OkNoYes", t.got);
 		int runs = 0;
 		UnityEvent e = new UnityEvent();
 		e.AddListener(() => runs++);
@@ -112,7 +111,12 @@ public class StartTests
 		AskManager.show("sure?", e);
 		Engine.Tap(Engine.Find("AskManager"), "yes", null);
 		Engine.Tap(Engine.Find("AskManager"), "yes", null);
+		AskManager.show("sure?", e);
+		AskManager.forceHide();
+		AskManager.show("sure?", t.gameObject);
+		Engine.Tap(Engine.Find("AskManager"), "yes", null);
 		Assert.Equal(1, runs);
+		Assert.Equal("OkNoYesYes", t.got);
 		MsgGoManager.show("go", 2, 6, 0.25f);
 		Engine.Tap(Engine.Find("MsgGoManager"), "go", null);
 		Assert.True(Engine.Find("ShopMoney").activeInHierarchy);

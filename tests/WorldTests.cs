@@ -91,6 +91,8 @@ public class WorldTests
 		Engine.Wait(1);
 		Assert.Equal("c", t.text.text);
 		Assert.True(t.nextButton.activeSelf);
+		t.nextStep();
+		Assert.Null(TutorialManager.getStep()); // before Update marks the tutorial finished
 	}
 
 	[Fact]
@@ -140,6 +142,14 @@ public class WorldTests
 		Assert.True(cloud == null);
 		Engine.Wait(290);
 		Assert.True(TimeSystem.isNight());
+		Transform look = Engine.Find("OldTree.look").transform;
+		float sway = 0; // minutes on, the leaves still sway gently from frame to frame
+		for (int k = 0; k < 100; k++) {
+			float z = look.rotation.z;
+			Engine.Frame(0.1f);
+			sway = Mathf.Max(sway, System.Math.Abs(look.rotation.z - z));
+		}
+		Assert.InRange(sway, 0.0001f, 0.015f);
 		Assert.True(Camera.main.backgroundColor.b < 0.5f);
 		Assert.True(Playing("Crickets"));
 		Assert.False(Playing("Birds"));
