@@ -103,6 +103,7 @@ public class StartTests
 		Engine.Tap(Engine.Find("AskManager"), "no", null);
 		AskManager.show("sure?", t.gameObject);
 		Engine.Tap(Engine.Find("AskManager"), "yes", null);
+		Assert.Equal("OkNoYes", t.got);
 		int runs = 0;
 		UnityEvent e = new UnityEvent();
 		e.AddListener(() => runs++);
