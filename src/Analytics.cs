@@ -168,10 +168,9 @@ public class Analytics : MonoBehaviour {
         }
     }
     /// <summary>
-    /// The parameter is called coins but carries the gem amount, sent under the currency name
-    /// "Gems".
+    /// Sends the gem amount under the currency name "Gems".
     /// </summary>
-    public static void logEarnGems(int coins)
+    public static void logEarnGems(int gems)
     {
         if (valid())
         {
@@ -181,7 +180,7 @@ public class Analytics : MonoBehaviour {
                 {
                     Parameter[] Params = {
                     new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, "Gems"),
-                    new Parameter(FirebaseAnalytics.ParameterValue, coins)
+                    new Parameter(FirebaseAnalytics.ParameterValue, gems)
                     };
                     FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEarnVirtualCurrency, Params);
                 }
@@ -193,7 +192,7 @@ public class Analytics : MonoBehaviour {
             {
                 UnityEngine.Analytics.Analytics.CustomEvent("Earn_Gems", new Dictionary<string, object>
                     {
-                        { "value", coins},
+                        { "value", gems},
                         });
             }
         }
@@ -231,7 +230,7 @@ public class Analytics : MonoBehaviour {
         }
     }
 
-    public static void logSpentGems(string name, int coins)
+    public static void logSpentGems(string name, int gems)
     {
         if (valid())
         {
@@ -241,7 +240,7 @@ public class Analytics : MonoBehaviour {
                 {
                     Parameter[] Params = {
                         new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, "Gems"),
-						new Parameter(FirebaseAnalytics.ParameterValue, coins)
+						new Parameter(FirebaseAnalytics.ParameterValue, gems)
 						};
 					FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSpendVirtualCurrency, Params);
 				}
@@ -253,7 +252,7 @@ public class Analytics : MonoBehaviour {
 			{
 				UnityEngine.Analytics.Analytics.CustomEvent("Spent_Gems", new Dictionary<string, object>
 					{
-						{ "value", coins},
+						{ "value", gems},
 						});
 			}
 		}
@@ -345,7 +344,7 @@ public class Analytics : MonoBehaviour {
     /// <summary>
     /// Unity receives the screen name in the "name" field of a "Screen" event.
     /// </summary>
-    public static void LogScreen (string a)
+    public static void LogScreen (string name)
     {
         if (valid())
         {
@@ -363,7 +362,7 @@ public class Analytics : MonoBehaviour {
             {
                 UnityEngine.Analytics.Analytics.CustomEvent("Screen", new Dictionary<string, object>
                     {
-                        { "name", a}
+                        { "name", name}
                     });
             }
         }
@@ -386,8 +385,8 @@ public class Analytics : MonoBehaviour {
     /// <summary>
     /// The message becomes the item name of an "Exception" event, with no value.
     /// </summary>
-    public static void LogException (string a, bool b)
+    public static void LogException (string message, bool b)
     {
-        LogEvent ("Exception", a);
+        LogEvent ("Exception", message);
 	}
 }

@@ -51,23 +51,23 @@ public class CastleViewManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// coins == true selects the gem purchase, logged as "Buy_Gems_Castle"; a gem castle is always
+	/// gems == true selects the gem purchase, logged as "Buy_Gems_Castle"; a gem castle is always
 	/// paid in gems. The rank check runs before MoneyView.buy is called.
 	/// </summary>
-	public void buy(bool coins)
+	public void buy(bool gems)
 	{
         CastleValues a = CastleAttrs.get (name);
-        coins |= a.isSpecial;
+        gems |= a.isSpecial;
 		if (Stars.instance.rank < a.minRank){
 			MsgManager.show (TextLang.get ("need_rank"), true);
 			return;
 		}
 
-		if (MoneyView.buy (coins, a.value, null, a.name)) {
-            if (coins) Analytics.LogEvent("Buy_Gems_Castle", a.name);
+		if (MoneyView.buy (gems, a.value, null, a.name)) {
+            if (gems) Analytics.LogEvent("Buy_Gems_Castle", a.name);
             else Analytics.LogEvent("Buy_Castle", a.name);
             SocialController.instance.sendEvent("PLAY_GAMES_EVENT_BUY_CASTLE", (uint)a.value);
-            if (coins)
+            if (gems)
                 SocialController.instance.sendEvent("PLAY_GAMES_EVENT_BUY_CASTLE_GEMS", (uint)a.value);
             if (a.id == 4)
                 SocialController.instance.sendEvent("PLAY_GAMES_EVENT_CASTLE_4", (uint)a.value);
