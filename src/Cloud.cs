@@ -9,15 +9,12 @@ public class Cloud : MonoBehaviour
     Vector2 dir;
     float speed;
 
-    int layer;
-
     public void set(Vector2 pos, Vector2 maxPos, Vector2 dir, float speed)
     {
         transform.position = (Vector3)pos - origin.transform.localPosition;
         this.maxPos = maxPos;
         this.dir = dir.normalized;
         this.speed = speed;
-        this.layer = layer;
 
         SpriteRenderer r = GetComponentInChildren<SpriteRenderer>();
         Color c = r.color;

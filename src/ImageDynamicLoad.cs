@@ -56,15 +56,14 @@ public class ImageDynamicLoad : MonoBehaviour {
         }
 
         RectTransform o = GetComponent<RectTransform>();
-        Rect rect;
-        rect = new Rect();
+        Rect rect = new Rect();
         if (r != null) {
             rect = r.rect;
             rect.width += o.rect.width;
             rect.height += o.rect.height;
             rect.center -= o.rect.size * 0.5f;
         }
-        if ((fixedPos || rect.Contains(r.InverseTransformPoint(o.position)))) {//Working only in scroll
+        if (fixedPos || rect.Contains(r.InverseTransformPoint(o.position))) {//Working only in scroll
             if (loading == null) {
                 loading = ImageRequestManager.instance.Load(src);
                 i.sprite = loadingSprite;

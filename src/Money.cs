@@ -162,7 +162,7 @@ public class Money : SaveLoad
 
 	public static float get()
 	{
-		return (float)m.money;
+		return m.money;
 	}
 
 	public static int getReached()

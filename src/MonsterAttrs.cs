@@ -55,7 +55,7 @@ public class MonsterAttrs : SaveLoad {
 		foreach (MonsterValues m in monstersAttrs) {
 	    	// Rank 0 to 5 maps to t from 0 to 1: rank 2 gives 0.4, so maxHP 100 to 200 becomes
 	    	// 140.
-	    	float t = (float) m.rank / 5f;
+	    	float t = m.rank / 5f;
 			// rarity must be between 1 and the number of rarities, and the rarity's ranks needs an
 			// entry for this rank.
 			MonsterRarityAttrs rarity0 = monsterRarityAttrs [m.rarity - 1];
@@ -103,7 +103,7 @@ public class MonsterAttrs : SaveLoad {
 	{
 		if (value0 > 0)
 			return value0;
-		float t = (float)rank / 5f;
+		float t = rank / 5f;
 		return Mathf.Lerp(value0, value1, t);
 	}
 
@@ -128,8 +128,7 @@ public class MonsterAttrs : SaveLoad {
 				monstersHash.Add(m.name, m);
 			}
 		}
-		MonsterValues attr = monstersHash[name];
-	    return attr;
+		return monstersHash[name];
 	}
 	
 	/**
@@ -167,7 +166,7 @@ public class MonsterAttrs : SaveLoad {
 		if (Globals.weapons.get ().rank < get (name).rarity-1) 
 			return 0;
 		// factor of weapon rank
-		float weaponFactor = (float) (Globals.weapons.get().rank - 1) / (float) (Globals.weapons.weapons.Length);
+		float weaponFactor = (float) (Globals.weapons.get().rank - 1) / Globals.weapons.weapons.Length;
 		return (int) (prob * (1 - weaponFactor) + 500 * weaponFactor);
 	}
 

@@ -60,7 +60,7 @@ public class MonsterCatchManager : MonoBehaviour
             {
                 t += Time.unscaledDeltaTime;
 
-                if (t > 0 && showAttackButton && showAttackButton)
+                if (t > 0 && showAttackButton)
                 {
                     attackButtons.SetActive(true);
                     powerups.SetActive(true);

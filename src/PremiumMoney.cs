@@ -103,7 +103,7 @@ public class PremiumMoney : SaveLoad {
 
 	public static float get()
 	{
-		return (float)p.money;
+		return p.money;
 	}
 
 	public static int getReached()

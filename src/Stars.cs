@@ -90,7 +90,7 @@ public class Stars : SaveLoad
 
 	public float getPercent()
 	{
-		return (float)stars / (float)ranks[rank].maxStars;
+		return (float)stars / ranks[rank].maxStars;
 	}
 
 	public void addStars(int n, string name)
