@@ -3,7 +3,7 @@ using System.Threading;
 using Xunit;
 using static Start;
 
-// Issue 7, the start: maps, dungeons, missions, containers and hunting cabins.
+// Maps, dungeons, missions, containers and hunting cabins, played from the start.
 public class MapTests
 {
 	const string Mark = "--";

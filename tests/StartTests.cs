@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Start;
 
-// Issue 3, the start: saving, the money counters, messages and prompts.
+// Saving, the money counters, messages and prompts, played from the start.
 public class StartTests
 {
 	// Runs with Globals' switches set from the settings the start reads.

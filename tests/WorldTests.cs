@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Start;
 
-// Issue 8: trophies, the tutorial and the living world.
+// Trophies, the tutorial and the living world, played from the start.
 public class WorldTests
 {
 	// The start's scene in this process, tutorial done, on a fresh save.
